@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The engines of one aircraft; AirportControl reads the first one's pitch and factor for the cockpit sounds.
+/// </summary>
+[System.Serializable]
+public class AircraftEngines : MonoBehaviour {
+	public EngineSound[] engines;
+}
