@@ -3,44 +3,34 @@ using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
-namespace GooglePlayGames
-{
-    internal class PlayGamesLocalUser : ILocalUser
-    {
-        private bool signedIn;
+namespace GooglePlayGames {
+	internal class PlayGamesLocalUser : ILocalUser {
+		private bool signedIn;
 
-        public bool authenticated
-        {
-            get { return signedIn; }
-        }
+		public bool authenticated {
+			get { return signedIn; }
+		}
 
-        public string userName
-        {
-            get { return signedIn ? "Local Player" : string.Empty; }
-        }
+		public string userName {
+			get { return signedIn ? "Local Player" : string.Empty; }
+		}
 
-        public string id
-        {
-            get { return signedIn ? "local-player" : string.Empty; }
-        }
+		public string id {
+			get { return signedIn ? "local-player" : string.Empty; }
+		}
 
-        /// <summary>Signs in at once and answers through <paramref name="callback"/>; fails while PlayGamesPlatform.TestSignInFails is set.</summary>
-        public void Authenticate(Action<bool> callback)
-        {
-            signedIn = !PlayGamesPlatform.TestSignInFails;
-            if (PlayGamesPlatform.DebugLogEnabled)
-            {
-                Debug.Log(signedIn ? "[Play Games stand-in] signed in as the local player" : "[Play Games stand-in] sign-in failed (test switch)");
-            }
-            if (callback != null)
-            {
-                callback(signedIn);
-            }
-        }
+		public void Authenticate(Action<bool> callback) {
+			signedIn = !PlayGamesPlatform.TestSignInFails;
+			if (PlayGamesPlatform.DebugLogEnabled) {
+				Debug.Log(signedIn ? "[Play Games stand-in] signed in as the local player" : "[Play Games stand-in] sign-in failed (test switch)");
+			}
+			if (callback != null) {
+				callback(signedIn);
+			}
+		}
 
-        internal void SignOut()
-        {
-            signedIn = false;
-        }
-    }
+		internal void SignOut() {
+			signedIn = false;
+		}
+	}
 }

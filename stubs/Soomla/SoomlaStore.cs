@@ -2,46 +2,34 @@
 using System;
 using UnityEngine;
 
-namespace Soomla.Store
-{
-    public static class SoomlaStore
-    {
-        private static bool initialized;
+namespace Soomla.Store {
+	public static class SoomlaStore {
+		private static bool initialized;
 
-        public static bool Initialized
-        {
-            get { return initialized; }
-        }
+		public static bool Initialized {
+			get { return initialized; }
+		}
 
-        /// <summary>
-        /// Reads the catalogue from <paramref name="storeAssets"/> and the balances saved under
-        /// Application.persistentDataPath. A second call while initialized does nothing and answers false.
-        /// </summary>
-        public static bool Initialize(IStoreAssets storeAssets)
-        {
-            if (storeAssets == null)
-            {
-                throw new ArgumentNullException("storeAssets");
-            }
-            if (initialized)
-            {
-                Debug.Log("[Soomla stand-in] the store is already initialized");
-                return false;
-            }
-            StoreInfo.Load(storeAssets);
-            StoreInventory.LoadBalances();
-            initialized = true;
-            Debug.Log("[Soomla stand-in] store initialized (catalogue version " + storeAssets.GetVersion() + ")");
-            return true;
-        }
+		public static bool Initialize(IStoreAssets storeAssets) {
+			if (storeAssets == null) {
+				throw new ArgumentNullException("storeAssets");
+			}
+			if (initialized) {
+				Debug.Log("[Soomla stand-in] the store is already initialized");
+				return false;
+			}
+			StoreInfo.Load(storeAssets);
+			StoreInventory.LoadBalances();
+			initialized = true;
+			Debug.Log("[Soomla stand-in] store initialized (catalogue version " + storeAssets.GetVersion() + ")");
+			return true;
+		}
 
-        /// <summary>Host reset: the store is uninitialized, its catalogue and in-memory balances forgotten, billing unpaid again.</summary>
-        internal static void ResetStandIn()
-        {
-            initialized = false;
-            StoreInfo.Clear();
-            StoreInventory.ForgetBalances();
-            StoreInventory.TestBillingPays = false;
-        }
-    }
+		internal static void ResetStandIn() {
+			initialized = false;
+			StoreInfo.Clear();
+			StoreInventory.ForgetBalances();
+			StoreInventory.TestBillingPays = false;
+		}
+	}
 }

@@ -5,168 +5,125 @@ using System.Globalization;
 using System.IO;
 using UnityEngine;
 
-namespace Soomla.Store
-{
-    public static class StoreInventory
-    {
-        /// <summary>Name of the balance file under Application.persistentDataPath.</summary>
-        public const string BalanceFileName = "soomla_balances.txt";
+namespace Soomla.Store {
+	public static class StoreInventory {
+		public const string BalanceFileName = "soomla_balances.txt";
 
-        /// <summary>
-        /// Billing switch for tests: while false (the default, and after every host reset) a purchase
-        /// with real money is answered unpaid and gives nothing. Only a test sets it to true.
-        /// </summary>
-        public static bool TestBillingPays;
+		public static bool TestBillingPays;
 
-        private static readonly Dictionary<string, int> balances = new Dictionary<string, int>();
+		private static readonly Dictionary<string, int> balances = new Dictionary<string, int>();
 
-        /// <summary>How many of the item are owned; throws for an id the catalogue does not hold.</summary>
-        public static int GetItemBalance(string itemId)
-        {
-            StoreInfo.GetItemByItemId(itemId);
-            return Balance(itemId);
-        }
+		public static int GetItemBalance(string itemId) {
+			StoreInfo.GetItemByItemId(itemId);
+			return Balance(itemId);
+		}
 
-        /// <summary>
-        /// Gives the item for free: a currency pack adds its currency, a lifetime good is owned once,
-        /// anything else adds <paramref name="amount"/> (a balance never goes below 0).
-        /// </summary>
-        public static void GiveItem(string itemId, int amount)
-        {
-            VirtualItem item = StoreInfo.GetItemByItemId(itemId);
-            Deliver(item, amount);
-            SaveBalances();
-        }
+		public static void GiveItem(string itemId, int amount) {
+			VirtualItem item = StoreInfo.GetItemByItemId(itemId);
+			Deliver(item, amount);
+			SaveBalances();
+		}
 
-        /// <summary>
-        /// Buys one of the item. Priced in a virtual item: takes the price and gives the item, or throws
-        /// InsufficientFundsException when the balance is short. Sold for real money: unpaid (nothing is
-        /// given) unless <see cref="TestBillingPays"/> is set. A lifetime good already owned is not bought again.
-        /// </summary>
-        public static void BuyItem(string itemId)
-        {
-            VirtualItem item = StoreInfo.GetItemByItemId(itemId);
-            PurchasableVirtualItem purchasable = item as PurchasableVirtualItem;
-            if (purchasable == null || purchasable.PurchaseType == null)
-            {
-                throw new InvalidOperationException("The item '" + itemId + "' is not for sale.");
-            }
-            if (item is LifetimeVG && Balance(itemId) > 0)
-            {
-                Debug.Log("[Soomla stand-in] '" + itemId + "' is already owned; not bought again");
-                return;
-            }
+		public static void BuyItem(string itemId) {
+			VirtualItem item = StoreInfo.GetItemByItemId(itemId);
+			PurchasableVirtualItem purchasable = item as PurchasableVirtualItem;
+			if (purchasable == null || purchasable.PurchaseType == null) {
+				throw new InvalidOperationException("The item '" + itemId + "' is not for sale.");
+			}
+			if (item is LifetimeVG && Balance(itemId) > 0) {
+				Debug.Log("[Soomla stand-in] '" + itemId + "' is already owned; not bought again");
+				return;
+			}
 
-            PurchaseWithVirtualItem withItem = purchasable.PurchaseType as PurchaseWithVirtualItem;
-            if (withItem != null)
-            {
-                StoreInfo.GetItemByItemId(withItem.TargetItemId);
-                int have = Balance(withItem.TargetItemId);
-                if (have < withItem.Amount)
-                {
-                    throw new InsufficientFundsException(itemId, withItem.TargetItemId, withItem.Amount, have);
-                }
-                SetBalance(withItem.TargetItemId, have - withItem.Amount);
-                Deliver(item, 1);
-                SaveBalances();
-                Debug.Log("[Soomla stand-in] bought '" + itemId + "' for " + withItem.Amount + " " + withItem.TargetItemId);
-                return;
-            }
+			PurchaseWithVirtualItem withItem = purchasable.PurchaseType as PurchaseWithVirtualItem;
+			if (withItem != null) {
+				StoreInfo.GetItemByItemId(withItem.TargetItemId);
+				int have = Balance(withItem.TargetItemId);
+				if (have < withItem.Amount) {
+					throw new InsufficientFundsException(itemId, withItem.TargetItemId, withItem.Amount, have);
+				}
+				SetBalance(withItem.TargetItemId, have - withItem.Amount);
+				Deliver(item, 1);
+				SaveBalances();
+				Debug.Log("[Soomla stand-in] bought '" + itemId + "' for " + withItem.Amount + " " + withItem.TargetItemId);
+				return;
+			}
 
-            PurchaseWithMarket withMarket = purchasable.PurchaseType as PurchaseWithMarket;
-            if (withMarket != null)
-            {
-                if (!TestBillingPays)
-                {
-                    Debug.Log("[Soomla stand-in] purchase of '" + itemId + "' (product " + withMarket.ProductId + ", price "
-                        + withMarket.Price.ToString(CultureInfo.InvariantCulture) + ") was not paid: no billing on this machine; nothing given");
-                    return;
-                }
-                Deliver(item, 1);
-                SaveBalances();
-                Debug.Log("[Soomla stand-in] purchase of '" + itemId + "' (product " + withMarket.ProductId + ") paid by the test billing");
-                return;
-            }
+			PurchaseWithMarket withMarket = purchasable.PurchaseType as PurchaseWithMarket;
+			if (withMarket != null) {
+				if (!TestBillingPays) {
+					Debug.Log("[Soomla stand-in] purchase of '" + itemId + "' (product " + withMarket.ProductId + ", price "
+						+ withMarket.Price.ToString(CultureInfo.InvariantCulture) + ") was not paid: no billing on this machine; nothing given");
+					return;
+				}
+				Deliver(item, 1);
+				SaveBalances();
+				Debug.Log("[Soomla stand-in] purchase of '" + itemId + "' (product " + withMarket.ProductId + ") paid by the test billing");
+				return;
+			}
 
-            throw new InvalidOperationException("The item '" + itemId + "' has a purchase type the store does not know.");
-        }
+			throw new InvalidOperationException("The item '" + itemId + "' has a purchase type the store does not know.");
+		}
 
-        private static void Deliver(VirtualItem item, int amount)
-        {
-            VirtualCurrencyPack pack = item as VirtualCurrencyPack;
-            if (pack != null)
-            {
-                StoreInfo.GetItemByItemId(pack.CurrencyItemId);
-                SetBalance(pack.CurrencyItemId, Balance(pack.CurrencyItemId) + pack.CurrencyAmount * amount);
-            }
-            else if (item is LifetimeVG)
-            {
-                if (amount > 0)
-                {
-                    SetBalance(item.ItemId, 1);
-                }
-            }
-            else
-            {
-                SetBalance(item.ItemId, Balance(item.ItemId) + amount);
-            }
-        }
+		private static void Deliver(VirtualItem item, int amount) {
+			VirtualCurrencyPack pack = item as VirtualCurrencyPack;
+			if (pack != null) {
+				StoreInfo.GetItemByItemId(pack.CurrencyItemId);
+				SetBalance(pack.CurrencyItemId, Balance(pack.CurrencyItemId) + pack.CurrencyAmount * amount);
+			}
+			else if (item is LifetimeVG) {
+				if (amount > 0) {
+					SetBalance(item.ItemId, 1);
+				}
+			}
+			else {
+				SetBalance(item.ItemId, Balance(item.ItemId) + amount);
+			}
+		}
 
-        private static int Balance(string itemId)
-        {
-            int value;
-            return balances.TryGetValue(itemId, out value) ? value : 0;
-        }
+		private static int Balance(string itemId) {
+			int value;
+			return balances.TryGetValue(itemId, out value) ? value : 0;
+		}
 
-        private static void SetBalance(string itemId, int value)
-        {
-            balances[itemId] = Math.Max(0, value);
-        }
+		private static void SetBalance(string itemId, int value) {
+			balances[itemId] = Math.Max(0, value);
+		}
 
-        private static string BalancePath()
-        {
-            return Path.Combine(Application.persistentDataPath, BalanceFileName);
-        }
+		private static string BalancePath() {
+			return Path.Combine(Application.persistentDataPath, BalanceFileName);
+		}
 
-        /// <summary>Reads the balance file (one "itemId TAB balance" a line); no file means nothing owned.</summary>
-        internal static void LoadBalances()
-        {
-            balances.Clear();
-            string path = BalancePath();
-            if (!File.Exists(path))
-            {
-                return;
-            }
-            foreach (string line in File.ReadAllLines(path))
-            {
-                int tab = line.LastIndexOf('\t');
-                int value;
-                if (tab > 0 && int.TryParse(line.Substring(tab + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-                {
-                    balances[line.Substring(0, tab)] = value;
-                }
-            }
-        }
+		internal static void LoadBalances() {
+			balances.Clear();
+			string path = BalancePath();
+			if (!File.Exists(path)) {
+				return;
+			}
+			foreach (string line in File.ReadAllLines(path)) {
+				int tab = line.LastIndexOf('\t');
+				int value;
+				if (tab > 0 && int.TryParse(line.Substring(tab + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out value)) {
+					balances[line.Substring(0, tab)] = value;
+				}
+			}
+		}
 
-        internal static void ForgetBalances()
-        {
-            balances.Clear();
-        }
+		internal static void ForgetBalances() {
+			balances.Clear();
+		}
 
-        private static void SaveBalances()
-        {
-            string path = BalancePath();
-            string folder = Path.GetDirectoryName(path);
-            if (!string.IsNullOrEmpty(folder))
-            {
-                Directory.CreateDirectory(folder);
-            }
-            List<string> lines = new List<string>();
-            foreach (KeyValuePair<string, int> pair in balances)
-            {
-                lines.Add(pair.Key + "\t" + pair.Value.ToString(CultureInfo.InvariantCulture));
-            }
-            File.WriteAllLines(path, lines);
-        }
-    }
+		private static void SaveBalances() {
+			string path = BalancePath();
+			string folder = Path.GetDirectoryName(path);
+			if (!string.IsNullOrEmpty(folder)) {
+				Directory.CreateDirectory(folder);
+			}
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, int> pair in balances) {
+				lines.Add(pair.Key + "\t" + pair.Value.ToString(CultureInfo.InvariantCulture));
+			}
+			File.WriteAllLines(path, lines);
+		}
+	}
 }

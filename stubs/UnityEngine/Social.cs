@@ -1,81 +1,69 @@
 // Stand-in for the Unity engine: Social and the social platform interfaces, with a local default platform.
 using System;
 
-namespace UnityEngine.SocialPlatforms
-{
-    public interface ILocalUser
-    {
-        bool authenticated { get; }
-        string userName { get; }
-        string id { get; }
-        void Authenticate(Action<bool> callback);
-    }
+namespace UnityEngine.SocialPlatforms {
+	public interface ILocalUser {
+		bool authenticated { get; }
+		string userName { get; }
+		string id { get; }
+		void Authenticate(Action<bool> callback);
+	}
 
-    public interface IAchievement
-    {
-        string id { get; set; }
-        double percentCompleted { get; set; }
-        bool completed { get; }
-        bool hidden { get; }
-    }
+	public interface IAchievement {
+		string id { get; set; }
+		double percentCompleted { get; set; }
+		bool completed { get; }
+		bool hidden { get; }
+	}
 
-    public interface ISocialPlatform
-    {
-        ILocalUser localUser { get; }
-        void ReportProgress(string achievementID, double progress, Action<bool> callback);
-        void ReportScore(long score, string board, Action<bool> callback);
-        void LoadAchievements(Action<IAchievement[]> callback);
-        void ShowAchievementsUI();
-        void ShowLeaderboardUI();
-    }
+	public interface ISocialPlatform {
+		ILocalUser localUser { get; }
+		void ReportProgress(string achievementID, double progress, Action<bool> callback);
+		void ReportScore(long score, string board, Action<bool> callback);
+		void LoadAchievements(Action<IAchievement[]> callback);
+		void ShowAchievementsUI();
+		void ShowLeaderboardUI();
+	}
 
-    // The default platform: nobody is ever signed in, so every request answers false.
-    internal sealed class LocalPlatform : ISocialPlatform, ILocalUser
-    {
-        public ILocalUser localUser { get { return this; } }
-        public bool authenticated { get { return false; } }
-        public string userName { get { return string.Empty; } }
-        public string id { get { return "0"; } }
+	// The default platform: nobody is ever signed in, so every request answers false.
+	internal sealed class LocalPlatform : ISocialPlatform, ILocalUser {
+		public ILocalUser localUser { get { return this; } }
+		public bool authenticated { get { return false; } }
+		public string userName { get { return string.Empty; } }
+		public string id { get { return "0"; } }
 
-        public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback) { if (callback != null) callback(false); }
-        public void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
-        public void LoadAchievements(Action<IAchievement[]> callback) { if (callback != null) callback(new IAchievement[0]); }
-        public void ShowAchievementsUI() { Debug.Log("[Social stand-in] achievements UI (local platform, not signed in)"); }
-        public void ShowLeaderboardUI() { Debug.Log("[Social stand-in] leaderboard UI (local platform, not signed in)"); }
-    }
+		public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { if (callback != null) callback(false); }
+		public void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
+		public void LoadAchievements(Action<IAchievement[]> callback) { if (callback != null) callback(new IAchievement[0]); }
+		public void ShowAchievementsUI() { Debug.Log("[Social stand-in] achievements UI (local platform, not signed in)"); }
+		public void ShowLeaderboardUI() { Debug.Log("[Social stand-in] leaderboard UI (local platform, not signed in)"); }
+	}
 }
 
-namespace UnityEngine
-{
-    using UnityEngine.SocialPlatforms;
+namespace UnityEngine {
+	using UnityEngine.SocialPlatforms;
 
-    /// <summary>Forwards to the active social platform; callbacks are answered at once.</summary>
-    public static class Social
-    {
-        private static ISocialPlatform active = new LocalPlatform();
+	public static class Social {
+		private static ISocialPlatform active = new LocalPlatform();
 
-        /// <summary>The platform in use; setting null restores the local default (never signed in).</summary>
-        public static ISocialPlatform Active
-        {
-            get { return active; }
-            set { active = value ?? new LocalPlatform(); }
-        }
+		public static ISocialPlatform Active {
+			get { return active; }
+			set { active = value ?? new LocalPlatform(); }
+		}
 
-        public static ILocalUser localUser { get { return active.localUser; } }
+		public static ILocalUser localUser { get { return active.localUser; } }
 
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            active.ReportProgress(achievementID, progress, callback);
-        }
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
+			active.ReportProgress(achievementID, progress, callback);
+		}
 
-        public static void ReportScore(long score, string board, Action<bool> callback)
-        {
-            active.ReportScore(score, board, callback);
-        }
+		public static void ReportScore(long score, string board, Action<bool> callback) {
+			active.ReportScore(score, board, callback);
+		}
 
-        public static void LoadAchievements(Action<IAchievement[]> callback) { active.LoadAchievements(callback); }
-        public static void ShowAchievementsUI() { active.ShowAchievementsUI(); }
-        public static void ShowLeaderboardUI() { active.ShowLeaderboardUI(); }
-    }
+		public static void LoadAchievements(Action<IAchievement[]> callback) { active.LoadAchievements(callback); }
+		public static void ShowAchievementsUI() { active.ShowAchievementsUI(); }
+		public static void ShowLeaderboardUI() { active.ShowLeaderboardUI(); }
+	}
 }

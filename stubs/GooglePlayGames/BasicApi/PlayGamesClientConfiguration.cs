@@ -1,35 +1,27 @@
 // Stand-in for Play Games' client configuration and its builder.
-namespace GooglePlayGames.BasicApi
-{
-    public class PlayGamesClientConfiguration
-    {
-        private readonly bool savedGamesEnabled;
+namespace GooglePlayGames.BasicApi {
+	public class PlayGamesClientConfiguration {
+		private readonly bool savedGamesEnabled;
 
-        private PlayGamesClientConfiguration(bool savedGamesEnabled)
-        {
-            this.savedGamesEnabled = savedGamesEnabled;
-        }
+		private PlayGamesClientConfiguration(bool savedGamesEnabled) {
+			this.savedGamesEnabled = savedGamesEnabled;
+		}
 
-        /// <summary>Whether the saved-game client is available (PlayGamesPlatform.SavedGame is null otherwise).</summary>
-        public bool SavedGamesEnabled
-        {
-            get { return savedGamesEnabled; }
-        }
+		public bool SavedGamesEnabled {
+			get { return savedGamesEnabled; }
+		}
 
-        public class Builder
-        {
-            private bool savedGames;
+		public class Builder {
+			private bool savedGames;
 
-            public Builder EnableSavedGames()
-            {
-                savedGames = true;
-                return this;
-            }
+			public Builder EnableSavedGames() {
+				savedGames = true;
+				return this;
+			}
 
-            public PlayGamesClientConfiguration Build()
-            {
-                return new PlayGamesClientConfiguration(savedGames);
-            }
-        }
-    }
+			public PlayGamesClientConfiguration Build() {
+				return new PlayGamesClientConfiguration(savedGames);
+			}
+		}
+	}
 }

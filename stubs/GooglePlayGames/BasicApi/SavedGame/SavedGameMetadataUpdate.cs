@@ -1,52 +1,41 @@
 // Stand-in for Play Games' saved-game metadata update and its builder: the description and played time to write on commit.
 using System;
 
-namespace GooglePlayGames.BasicApi.SavedGame
-{
-    public class SavedGameMetadataUpdate
-    {
-        private readonly string description;
-        private readonly TimeSpan? playedTime;
+namespace GooglePlayGames.BasicApi.SavedGame {
+	public class SavedGameMetadataUpdate {
+		private readonly string description;
+		private readonly TimeSpan? playedTime;
 
-        private SavedGameMetadataUpdate(string description, TimeSpan? playedTime)
-        {
-            this.description = description;
-            this.playedTime = playedTime;
-        }
+		private SavedGameMetadataUpdate(string description, TimeSpan? playedTime) {
+			this.description = description;
+			this.playedTime = playedTime;
+		}
 
-        /// <summary>The new description, or null to keep the current one.</summary>
-        public string UpdatedDescription
-        {
-            get { return description; }
-        }
+		public string UpdatedDescription {
+			get { return description; }
+		}
 
-        /// <summary>The new total played time, or null to keep the current one.</summary>
-        public TimeSpan? UpdatedPlayedTime
-        {
-            get { return playedTime; }
-        }
+		public TimeSpan? UpdatedPlayedTime {
+			get { return playedTime; }
+		}
 
-        public class Builder
-        {
-            private string description;
-            private TimeSpan? playedTime;
+		public class Builder {
+			private string description;
+			private TimeSpan? playedTime;
 
-            public Builder WithUpdatedDescription(string newDescription)
-            {
-                description = newDescription;
-                return this;
-            }
+			public Builder WithUpdatedDescription(string newDescription) {
+				description = newDescription;
+				return this;
+			}
 
-            public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime)
-            {
-                playedTime = newPlayedTime;
-                return this;
-            }
+			public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime) {
+				playedTime = newPlayedTime;
+				return this;
+			}
 
-            public SavedGameMetadataUpdate Build()
-            {
-                return new SavedGameMetadataUpdate(description, playedTime);
-            }
-        }
-    }
+			public SavedGameMetadataUpdate Build() {
+				return new SavedGameMetadataUpdate(description, playedTime);
+			}
+		}
+	}
 }
