@@ -353,7 +353,7 @@ public class MainVars : MonoBehaviour {
    return returnString;
  }
 
-  private static string decryptString(string tString){
+  internal static string decryptString(string tString){
     int i = 0;
     int lenRotation = 0;
     int cryptMethod = 0;
@@ -452,6 +452,7 @@ public class MainVars : MonoBehaviour {
         PlayGamesPlatform.DebugLogEnabled = true;
         PlayGamesPlatform.Activate();
         useCloud = true;
+        GameCenterStart = true;
  Debug.Log("UATC: Google Play Game Services Started");
  }
 
