@@ -6,4 +6,8 @@ using UnityEngine;
 [System.Serializable]
 public class AircraftEngines : MonoBehaviour {
 	public EngineSound[] engines;
+
+	public virtual void setRun(float tFactor, float tPitch, float tTime) {
+		for(int i = 0; i < engines.Length; i++) engines[i].setRun(tFactor, tPitch, tTime);
+	}
 }
