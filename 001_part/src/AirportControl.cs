@@ -224,8 +224,8 @@ public class AirportControl : MonoBehaviour {
 							bool bAlert = acfData[count].getAlert();
 							if(bAlert != acfData[count].isAlert) listVars.setAlert(acfIndex, bAlert);
 							acfData[count].isAlert = bAlert;
-							if(acfData[count].isDelayed != acfData[count].isDelayed) {
-								acfData[count].isDelayed = acfData[count].isDelayed;
+							if(acfData[count].isDelayed != acfData[count].delayedShow) {
+								acfData[count].delayedShow = acfData[count].isDelayed;
 								listVars.setFlightStatus(acfIndex, acfData[count].isDelayed);
 							}
 						}
