@@ -212,4 +212,28 @@ public class SaveTests : GameTest, IDisposable {
 		Request(3);
 		Assert.Equal("UATC;4;", PlayerPrefs.GetString("14E7BC"));
 	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TheSelectedLiveriesFileSelectsOwnedLiveriesOnly(bool ownA320) {
+		// airport 0's file: a Word count, then each id as a Word length and its bytes rotated as the save does
+		using(BinaryWriter file = new BinaryWriter(File.Create(Path.Combine(dataPath, "1A20B0C8D1EF001")))) {
+			file.Write((short)2);
+			foreach(string id in new[] { "e190_1", "a320_1" }) {
+				file.Write((short)id.Length);
+				for(int i = 0; i < id.Length; i++) file.Write((byte)(id[i] + "925163847817524"[i] - '0'));
+			}
+		}
+		MainVars.readVars();
+		MainVars.giveItem("e190_1", 1);
+		if(ownA320) MainVars.giveItem("a320_1", 1);
+		AirportScene scene = AirportScene.Build();
+		EngineHost.Frame(0.02f);
+		List<AircraftData> data = scene.control.Liveries.aircraftData;
+		Assert.True(data[0].liveries[1].Selected);
+		Assert.Equal(ownA320, data[1].liveries[1].Selected);
+		// the defaults stay only while fewer than two owned liveries are listed
+		Assert.Equal(!ownA320, data[0].liveries[0].Selected);
+	}
 }
