@@ -20,7 +20,7 @@ public class BinaryFile {
 		return file != null;
 	}
 	public virtual long readDWord() {
-		return readWord() | ((long)readWord() << 16);
+		return readWord() + ((long)readWord() << 16);
 	}
 	public virtual int readWord() {
 		return readByte() | (readByte() << 8);
