@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable {
 		MainVars.started = false;
 		MainVars.lngCode = 0;
 		MainVars.CurrentAirport = 0;
+		MainVars.SavedAirport = 0;
 		MainVars.WindowLocked = false;
 		MainVars.GamePaused = false;
 		MainVars.AchievementList = null;

@@ -7,17 +7,8 @@ using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
-public class SaveTests : GameTest, IDisposable {
+public class SaveTests : GameTest {
 	const string SaveFile = "1A20D0C8D1EF000";
-
-	public SaveTests() {
-		MainVars.SavedAirport = 0;
-	}
-
-	public new void Dispose() {
-		MainVars.SavedAirport = 0;
-		base.Dispose();
-	}
 
 	// A second run of the game on the same data folder, its settings back at their defaults first.
 	void Restart() {
