@@ -2,5 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class MenuLabel : MonoBehaviour {
-	public virtual void setText(string tText) { }
+	public TextMesh textMesh;
+
+	public virtual void setText(string tText) { textMesh.text = tText; }
 }
