@@ -30,8 +30,9 @@ public partial class AirportScene {
 			gc.gateName = "GATE " + (g + 1);
 			gc.gateType = gateTypes[g];
 			gc.storeName = "gate_0" + (g + 1);
-			gc.buyPad = Make("Pad" + g, new Vector3(x, 1, 200), gc.transform);
-			Box(gc.buyPad, new Vector3(30, 2, 15));
+			// A sign above the gate, clear of the parked aircraft.
+			gc.buyPad = Make("Pad" + g, new Vector3(x, 14, 200), gc.transform);
+			Box(gc.buyPad, new Vector3(30, 8, 4));
 			gc.parkPoint = W("Park" + g, x, 0, 175, 2, "park", "v");
 			AirportWaypoint push = W("Push" + g, x, 0, 120, 2, "", "v", 20), pushEast = W("PushEast" + g, x + 30, 0, 120, 2, "pushend", ""), pushWest = W("PushWest" + g, x - 30, 0, 120, 2, "pushend", "");
 			Link(lane[g + 1], gc.parkPoint, lane[g], lane[g + 2]);

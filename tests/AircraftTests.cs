@@ -82,12 +82,19 @@ public class AircraftTests : GameTest {
 		Run(2);
 		Assert.Equal(0, a.engines.engines[0].runFactor);
 		Assert.False(a.engines.engines[0].audioSource.isPlaying);
+		// Its collider carries the flight code: a tap selects it.
+		Field("flightIndex").SetValue(scene.control, -1);
+		Vector3 tap = scene.control.mainCamera.WorldToScreenPoint(a.mainObject.transform.position);
+		EngineHost.Tap(tap.x, tap.y);
+		Assert.Equal(Acf.IndexOf(a), Field("flightIndex").GetValue(scene.control));
 	}
 
 	[Fact]
 	public void DepartureIsDelayedPushedBackCountedAndRemoved() {
 		Start();
-		AircraftControl d = AtGate(1);
+		// The first one due: gateFill gives it 15 to 20 s.
+		AircraftControl d = Acf.Find(a => a.listShow && a.serviceMaxTime < 20);
+		int gate = d.currentGate;
 		// Waiting past its service time delays it, and the list is told.
 		Assert.True(Until(() => d.delayedShow, 40));
 		Assert.True(d.isDelayed);
@@ -95,7 +102,7 @@ public class AircraftTests : GameTest {
 		// Pushed back tail first toward +X: the nose points to -X.
 		Assert.Equal(270, d.transform.eulerAngles.y, 0);
 		Assert.True(Depart(d, 14));
-		Assert.False(scene.control.gates.gateList[1].gateFull());
+		Assert.False(scene.control.gates.gateList[gate].gateFull());
 		Assert.Equal(1, d.engines.engines[0].runFactor);
 		Assert.True(Depart(d, 15));
 		Run(0.1f);
@@ -212,5 +219,25 @@ public class AircraftTests : GameTest {
 		Assert.True(Until(() => second.transform.position.x < -60));
 		Assert.DoesNotContain(16, history[first]);
 		Assert.DoesNotContain(16, history[second]);
+	}
+
+	[Fact]
+	public void BuyingTheLockedGateHidesItsPadAndStartsItsAircraft() {
+		Start();
+		GateControl gate = scene.control.gates.gateList[2];
+		AircraftControl parked = AtGate(2);
+		Assert.True(gate.gateLocked() && gate.buyPad.activeSelf && gate.gateFull());
+		Assert.False(scene.control.gates.gateList[0].buyPad.activeSelf);
+		Assert.False(parked.listShow);
+		MainVars.giveItem("currency_coins", 1500);
+		Vector3 pad = scene.control.mainCamera.WorldToScreenPoint(gate.buyPad.transform.position);
+		EngineHost.Tap(pad.x, pad.y);
+		Assert.Equal(2, Field("gateBuyIndex").GetValue(scene.control));
+		// The buy window's button; AirportControl has read the balance by now.
+		Run(3);
+		typeof(AirportControl).GetMethod("gateBuyStore", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scene.control, null);
+		Assert.False(gate.gateLocked() || gate.buyPad.activeSelf);
+		Assert.True(parked.listShow);
+		Assert.True(Until(() => parked.aircraftStatus == 6));
 	}
 }
