@@ -3,15 +3,15 @@ using UnityEngine;
 
 public partial class AirportScene {
 	void BuildScreen() {
+		// South of the runway looking north over it to the apron; the tower view is chosen by hand only.
 		control.camData = new CameraData[] {
-			CamPreset(new Vector3(0, 30, 100), "TOWER", "TORRE", "TORRE"),
-			CamPreset(new Vector3(-450, 10, 60), "RUNWAY WEST", "CABECEIRA OESTE", "CABECERA OESTE"),
-			CamPreset(new Vector3(450, 10, 60), "RUNWAY EAST", "CABECEIRA LESTE", "CABECERA ESTE"),
-			CamPreset(new Vector3(120, 15, 240), "APRON", "PÁTIO", "PLATAFORMA")
+			CamPreset(new Vector3(0, 30, -60), "AIRPORT", "AEROPORTO", "AEROPUERTO"),
+			CamPreset(new Vector3(-500, 15, -40), "RUNWAY WEST", "CABECEIRA OESTE", "CABECERA OESTE"),
+			CamPreset(new Vector3(500, 15, -40), "RUNWAY EAST", "CABECEIRA LESTE", "CABECERA ESTE"),
+			CamPreset(new Vector3(0, 30, 100), "TOWER", "TORRE", "TORRE")
 		};
-		// The free camera starts at the tower, facing the runway.
+		control.camData[3].isAutoSelectable = false;
 		GameObject main = Make("MainCamera", control.camData[0].camPosition);
-		main.transform.eulerAngles = new Vector3(10, 180, 0);
 		control.mainCamera = main.AddComponent<Camera>();
 		main.AddComponent<SmoothLookAt>();
 		main.AddComponent<SmoothFollow>();

@@ -30,12 +30,12 @@ public class ScreenTests : GameTest {
 		AirportControl control = StartAirport().control;
 		MainVars.reverseCommand = reverse;
 		Transform camera = control.mainCamera.transform;
-		float yaw = camera.localEulerAngles.y;
 		EngineHost.Press(300, 600);
 		EngineHost.Frame(0.02f);
+		float yaw = camera.localEulerAngles.y;
 		// 96 pixels of the 960 wide tap area turn the view 8 degrees.
 		EngineHost.Move(396, 600);
 		EngineHost.Frame(0.02f);
-		Assert.Equal(yaw + turn, camera.localEulerAngles.y, 2);
+		Assert.Equal(turn, Mathf.DeltaAngle(yaw, camera.localEulerAngles.y), 2);
 	}
 }
