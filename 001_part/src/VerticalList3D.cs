@@ -14,9 +14,9 @@ public class VerticalList3D : MonoBehaviour {
 	public GameObject rowTemplate;
 	public float rowHeight = 1;
 	public int visibleRows = 8;
-	static string[] english = { "APPROACH", "GO AROUND", "TAXI", "HOLD SHORT", "WAITING GATE", "AT GATE", "READY PUSHBACK", "PUSHBACK", "READY TAXI", "TAXI RUNWAY", "READY TAKEOFF", "LINING UP", "IN POSITION", "TAKEOFF", "DEPARTED", "DEPARTED", "CRASHED" };
-	static string[] portuguese = { "APROXIMAÇÃO", "ARREMETIDA", "TAXIANDO", "AGUARDANDO CRUZAR", "AGUARDANDO PORTÃO", "NO PORTÃO", "PRONTO PUSHBACK", "PUSHBACK", "PRONTO TAXI", "TAXI PISTA", "PRONTO DECOLAR", "ALINHANDO", "EM POSIÇÃO", "DECOLANDO", "PARTIU", "PARTIU", "ACIDENTE" };
-	static string[] spanish = { "APROXIMACIÓN", "MOTOR Y AL AIRE", "RODANDO", "ESPERANDO CRUZAR", "ESPERANDO PARKING", "EN PARKING", "LISTO PUSHBACK", "PUSHBACK", "LISTO RODAR", "RODAR PISTA", "LISTO DESPEGAR", "ALINEANDO", "EN POSICIÓN", "DESPEGANDO", "SALIÓ", "SALIÓ", "ACCIDENTE" };
+	static string[] english = { "APPROACH", "GO AROUND", "TAXI", "HOLD SHORT", "WAITING GATE", "PARKED", "READY PUSHBACK", "PUSHBACK", "READY TAXI", "TAXI RUNWAY", "READY TAKEOFF", "LINING UP", "IN POSITION", "TAKEOFF", "DEPARTED", "DEPARTED", "CRASHED" };
+	static string[] portuguese = { "APROXIMAÇÃO", "ARREMETIDA", "TAXIANDO", "AGUARDANDO CRUZAR", "AGUARDANDO PORTÃO", "ESTACIONADO", "PRONTO PUSHBACK", "PUSHBACK", "PRONTO TAXI", "TAXI PISTA", "PRONTO DECOLAR", "ALINHANDO", "EM POSIÇÃO", "DECOLANDO", "PARTIU", "PARTIU", "ACIDENTE" };
+	static string[] spanish = { "APROXIMACIÓN", "MOTOR Y AL AIRE", "RODANDO", "ESPERANDO CRUZAR", "ESPERANDO PARKING", "ESTACIONADO", "LISTO PUSHBACK", "PUSHBACK", "LISTO RODAR", "RODAR PISTA", "LISTO DESPEGAR", "ALINEANDO", "EN POSICIÓN", "DESPEGANDO", "SALIÓ", "SALIÓ", "ACCIDENTE" };
 	List<GameObject> rows = new List<GameObject>();
 	InputData inputData = new InputData(true, true);
 	System.Action<int> click, item;
@@ -27,7 +27,7 @@ public class VerticalList3D : MonoBehaviour {
 	public static string statusText(int tStatus, bool tCanLand, string tGateName) {
 		if(tStatus == 0 && tCanLand) return MainVars.correctString("CLEARED TO LAND", "AUTORIZADO POUSO", "AUTORIZADO ATERRIZAR");
 		string result = MainVars.correctString(english[tStatus], portuguese[tStatus], spanish[tStatus]);
-		if(tStatus >= 2 && tStatus <= 6 && !string.IsNullOrEmpty(tGateName)) result += " " + tGateName;
+		if((tStatus == 2 || tStatus == 5) && !string.IsNullOrEmpty(tGateName)) result += " " + tGateName;
 		return result;
 	}
 	public virtual void SetProcess(System.Action<int> tClick, System.Action<int> tItem, System.Action tFilled) {
