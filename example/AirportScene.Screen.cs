@@ -23,11 +23,11 @@ public partial class AirportScene {
 
 		Vector3 wnd = new Vector3(0, -2000, 0);
 		control.windowCamera = Make<Camera>("WindowCamera", wnd);
-		control.titleBar = Make<TitleBar>("TitleBar", ScreenSpot(wnd, 480, 695));
-		control.titleBar.levelText = ScreenText("Level", control.titleBar.gameObject, ScreenSpot(wnd, 100, 695));
-		control.titleBar.aircraftText = ScreenText("Aircraft", control.titleBar.gameObject, ScreenSpot(wnd, 330, 695));
-		control.titleBar.missedText = ScreenText("Missed", control.titleBar.gameObject, ScreenSpot(wnd, 560, 695));
-		control.titleBar.cashText = ScreenText("Cash", control.titleBar.gameObject, ScreenSpot(wnd, 790, 695));
+		TitleBar bar = control.titleBar = Make<TitleBar>("TitleBar", ScreenSpot(wnd, 480, 695));
+		bar.levelText = Make<TextMesh>("Level", ScreenSpot(wnd, 100, 695), bar.transform);
+		bar.aircraftText = Make<TextMesh>("Aircraft", ScreenSpot(wnd, 330, 695), bar.transform);
+		bar.missedText = Make<TextMesh>("Missed", ScreenSpot(wnd, 560, 695), bar.transform);
+		bar.cashText = Make<TextMesh>("Cash", ScreenSpot(wnd, 790, 695), bar.transform);
 		control.camLabel = Make<MenuLabel>("CamLabel", ScreenSpot(wnd, 480, 650));
 		control.camLabel.textMesh = control.camLabel.gameObject.AddComponent<TextMesh>();
 		control.binocularMask = Make("BinocularMask", ScreenSpot(wnd, 480, 360));
@@ -58,7 +58,7 @@ public partial class AirportScene {
 			Box(button.gameObject, new Vector3(2, 1.5f, 0.1f));
 			button.pressedMark = ScreenMark("Pressed", button.gameObject);
 			MenuLabel label = control.menuVars.labels[n] = button.gameObject.AddComponent<MenuLabel>();
-			label.textMesh = ScreenText("Label", button.gameObject, button.transform.position);
+			label.textMesh = Make<TextMesh>("Label", button.transform.position, button.transform);
 		}
 
 		// The aircraft list in the right quarter: rows of 50 pixels from the top.
@@ -67,7 +67,7 @@ public partial class AirportScene {
 		control.listVars.listCamera = control.listVars.gameObject.AddComponent<Camera>();
 		GameObject row = Make("RowTemplate", ScreenSpot(list, 1120, 695));
 		Box(row, new Vector3(5, 0.75f, 0.1f));
-		foreach(string part in new string[] { "Name", "Model", "Status", "Timer" }) ScreenText(part, row, row.transform.position);
+		foreach(string part in new string[] { "Name", "Model", "Status", "Timer" }) Make<TextMesh>(part, row.transform.position, row.transform);
 		Make("Icon", row.transform.position, row.transform).AddComponent<MeshRenderer>();
 		foreach(string part in new string[] { "Delayed", "Alert", "Selected" }) ScreenMark(part, row);
 		row.SetActive(false);
@@ -94,9 +94,5 @@ public partial class AirportScene {
 		GameObject mark = Make(name, parent.transform.position, parent.transform);
 		mark.SetActive(false);
 		return mark;
-	}
-
-	static TextMesh ScreenText(string name, GameObject parent, Vector3 position) {
-		return Make<TextMesh>(name, position, parent.transform);
 	}
 }

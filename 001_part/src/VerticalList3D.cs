@@ -2,10 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The aircraft list, seen by its own camera: rows cloned from rowTemplate, stacked downward by
-/// rowHeight, visibleRows of them shown from the top row. Each row is named "Row" plus its index and
-/// has the children Name, Model, Status, Timer (TextMesh), Icon (Renderer), Delayed, Alert and
-/// Selected (marks).
+/// The aircraft list, seen by its own camera: rows "Row" + index cloned from rowTemplate, visibleRows
+/// of them shown downward from the top row. A row's parts: Name, Model, Status, Timer (TextMesh),
+/// Icon (Renderer), the marks Delayed, Alert and Selected.
 /// </summary>
 [System.Serializable]
 public class VerticalList3D : MonoBehaviour {
