@@ -55,8 +55,8 @@ public partial class AirportScene {
 
 	/// <summary>
 	/// The nodes of one direction: approach, landing with a short and a regular exit, the go-around
-	/// circuit, the holding point and runway entry, the takeoff with its abort exit. s is 1 for runway 0 (toward +X),
-	/// -1 for runway 1. Returns the holding point.
+	/// circuit, the holding point and runway entry, the takeoff with its abort exit. s is 1 for
+	/// runway 0 (toward +X), -1 for runway 1. Returns the holding point.
 	/// </summary>
 	AirportWaypoint BuildRunway(int r, float s, AirportWaypoint cross, AirportWaypoint gate) {
 		AirportWaypoint approach = W("Approach" + r, -1000 * s, 90, 0, 30, "", "g"), final = W("Final" + r, -880 * s, 80, 0, 29, "", "g");
