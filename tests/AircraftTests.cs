@@ -45,11 +45,12 @@ public class AircraftTests : GameTest {
 
 	void Run(float seconds) { Until(() => false, seconds); }
 
-	/// <summary>An arrival for the gate, once its parked aircraft is gone (15: removed by calcList).</summary>
+	/// <summary>An arrival for the gate, once its parked aircraft (15: removed by calcList) and its service are gone.</summary>
 	AircraftControl Arrival(int gate) {
 		Start();
 		AtGate(gate).aircraftStatus = 15;
 		AtGate(gate).newStatus = true;
+		scene.control.gates.gateList[gate].forceKill();
 		Until(() => Acf.Exists(a => a.aircraftStatus == 0));
 		return Acf.Find(a => a.aircraftStatus == 0);
 	}
@@ -160,11 +161,10 @@ public class AircraftTests : GameTest {
 		Start();
 		AircraftControl d = AtGate(1);
 		Assert.True(Depart(d, 12, 4));
-		// Aborts come from level 4 once the countdown is over; the rain roll, then the abort roll.
+		// Aborts come from level 4 once the countdown is over; the frame's other rolls, then the abort roll.
 		MainVars.AirportData[0].CurrentLevel = 4;
 		Field("currentAbort").SetValue(scene.control, 0f);
-		EngineHost.QueueRandom(0);
-		EngineHost.QueueRandom(0);
+		for(int n = 0; n < 4; n++) EngineHost.QueueRandom(0);
 		Call(d, "menuClick", 5);
 		Assert.True(Until(() => d.aircraftStatus == 10));
 		Assert.Equal(new List<int> { 12, 13, 9, 10 }, history[d].GetRange(history[d].Count - 4, 4));
