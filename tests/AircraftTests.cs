@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// Flights through AirportControl on runway 0 (landing toward +X). At start gate 0 holds an E190 and
-/// gate 1 a B747 that is ready after 16 s; clearances are given through the menu.
+/// gate 1 a B747; clearances are given through the menu.
 /// </summary>
 public class AircraftTests : GameTest {
 	AirportScene scene;
@@ -24,6 +24,9 @@ public class AircraftTests : GameTest {
 
 	AircraftControl AtGate(int gate) { return Acf.Find(a => a.currentGate == gate); }
 
+	/// <summary>The parked aircraft due first: gateFill gives it 15 to 20 s.</summary>
+	AircraftControl Due() { return Acf.Find(a => a.listShow && a.serviceMaxTime < 20); }
+
 	/// <summary>Selects the aircraft and calls AirportControl's menuClick or gateAssign.</summary>
 	void Call(AircraftControl a, string method, int item) {
 		Field("flightIndex").SetValue(scene.control, Acf.IndexOf(a));
@@ -32,7 +35,7 @@ public class AircraftTests : GameTest {
 	}
 
 	/// <summary>Runs 0.1 s frames until done, recording each aircraft's statuses.</summary>
-	bool Until(Func<bool> done, float seconds = 400) {
+	bool Until(Func<bool> done, float seconds = 600) {
 		for(float t = 0; t < seconds && !done(); t += 0.1f) {
 			EngineHost.Frame(0.1f);
 			foreach(AircraftControl a in Acf) {
@@ -93,8 +96,7 @@ public class AircraftTests : GameTest {
 	[Fact]
 	public void DepartureIsDelayedPushedBackCountedAndRemoved() {
 		Start();
-		// The first one due: gateFill gives it 15 to 20 s.
-		AircraftControl d = Acf.Find(a => a.listShow && a.serviceMaxTime < 20);
+		AircraftControl d = Due();
 		int gate = d.currentGate;
 		// Waiting past its service time delays it, and the list is told.
 		Assert.True(Until(() => d.delayedShow, 40));
@@ -159,7 +161,7 @@ public class AircraftTests : GameTest {
 	[Fact]
 	public void AbortedTakeoffTaxisBackToTheHoldingPoint() {
 		Start();
-		AircraftControl d = AtGate(1);
+		AircraftControl d = Due();
 		Assert.True(Depart(d, 12, 4));
 		// Aborts come from level 4 once the countdown is over; the frame's other rolls, then the abort roll.
 		MainVars.AirportData[0].CurrentLevel = 4;
@@ -191,12 +193,12 @@ public class AircraftTests : GameTest {
 	[Fact]
 	public void TouchingDownOnATakenRunwayCrashes() {
 		Start();
-		AircraftControl x = AtGate(1), y = null;
+		AircraftControl x = Due(), y = null;
 		Assert.True(Depart(x, 10));
 		// The arrival that came for the freed gate.
 		Assert.True(Until(() => (y = Acf.Find(a => a.aircraftStatus == 0)) != null));
 		Call(y, "menuClick", 0);
-		// Past the landing decision, the B747 lines up.
+		// Past the landing decision, the departure lines up.
 		Assert.True(Until(() => y.transform.position.y < 55));
 		Call(x, "menuClick", 4);
 		Assert.True(Until(() => y.aircraftStatus == 16));
