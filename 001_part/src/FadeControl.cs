@@ -1,7 +1,27 @@
 using UnityEngine;
 
+/// <summary>
+/// Fades the screen to black over fadeTime real seconds (the game may be paused), then calls the
+/// function once.
+/// </summary>
 [System.Serializable]
 public class FadeControl : MonoBehaviour {
-	public virtual void setFunction(System.Action tFunction) { }
-	public virtual void fadeOut() { }
+	public Renderer fadeRenderer;
+	public float fadeTime = 1;
+	System.Action fadeFunction;
+	float fadeValue;
+
+	public virtual void setFunction(System.Action tFunction) { fadeFunction = tFunction; }
+	public virtual void fadeOut() {
+		fadeValue = 0;
+		fadeRenderer.material.color = Color.clear;
+		gameObject.SetActive(true);
+	}
+	public virtual void Update() {
+		if(fadeValue < 1) {
+			fadeValue = Mathf.Min(fadeValue + Time.unscaledDeltaTime / fadeTime, 1);
+			fadeRenderer.material.color = new Color(0, 0, 0, fadeValue);
+			if(fadeValue == 1) fadeFunction();
+		}
+	}
 }

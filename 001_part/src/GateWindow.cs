@@ -1,10 +1,61 @@
 using UnityEngine;
 
+/// <summary>
+/// The gate choice for the selected aircraft: a button per gate with its name and the state given
+/// by setGate (3 usable, 1 wrong type, 2 full, 0 locked). Only a usable gate answers a tap.
+/// </summary>
 [System.Serializable]
 public class GateWindow : MonoBehaviour {
-	public virtual void setFunction(System.Action<int> tFunction) { }
-	public virtual void setGate(int tIndex, int tState) { }
-	public virtual void WindowOpen(string tTitle) { }
-	public virtual void WindowClose() { }
-	public virtual bool isOpened() { return false; }
+	public Camera windowCamera;
+	public AirportControl control;
+	public TextMesh title;
+	public MenuButton[] gateButtons;
+	public MenuButton closeButton;
+	InputData inputData = new InputData(true, true);
+	System.Action<int> gateFunction;
+	int[] gateState;
+	MenuButton pressed;
+
+	public virtual void setFunction(System.Action<int> tFunction) { gateFunction = tFunction; }
+	public virtual void setGate(int tIndex, int tState) {
+		if(gateState == null) gateState = new int[gateButtons.Length];
+		gateState[tIndex] = tState;
+	}
+	public virtual void WindowOpen(string tTitle) {
+		string[] stateText = { MainVars.correctString("LOCKED", "BLOQUEADO", "BLOQUEADO"), MainVars.correctString("WRONG SIZE", "TAMANHO ERRADO", "TAMAÑO ERRÓNEO"), MainVars.correctString("OCCUPIED", "OCUPADO", "OCUPADO"), MainVars.correctString("FREE", "LIVRE", "LIBRE") };
+		title.text = tTitle;
+		for(int n = 0; n < gateButtons.Length; n++) gateButtons[n].GetComponent<TextMesh>().text = control.gates.gateList[n].gateName + "\n" + stateText[gateState[n]];
+		pressed = null;
+		MainVars.WindowLocked = true;
+		gameObject.SetActive(true);
+	}
+	public virtual void WindowClose() {
+		MainVars.WindowLocked = false;
+		gameObject.SetActive(false);
+	}
+	public virtual bool isOpened() { return gameObject.activeSelf; }
+
+	public virtual void Update() {
+		if(inputData.getButtonDown()) {
+			pressed = buttonAt();
+			if(pressed != null) pressed.setState(1);
+		} else if(inputData.getButtonUp() && pressed != null) {
+			pressed.setState(0);
+			if(buttonAt() == pressed) {
+				if(pressed == closeButton) WindowClose();
+				int gate = System.Array.IndexOf(gateButtons, pressed);
+				if(gate >= 0 && gateState[gate] == 3) {
+					WindowClose();
+					gateFunction(gate);
+				}
+			}
+			pressed = null;
+		}
+	}
+	MenuButton buttonAt() {
+		RaycastHit hit;
+		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
+		if(Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform) return hit.transform.GetComponent<MenuButton>();
+		return null;
+	}
 }

@@ -1,7 +1,14 @@
 using UnityEngine;
 
+/// <summary>The tower's flight board: a line per listed flight.</summary>
 [System.Serializable]
 public class Monitor3Engine : MonoBehaviour {
-	public virtual void dataClear() { }
-	public virtual void dataAdd(string tCode, string tName, Texture2D tIcon, int tStatus, bool tCanLand, string tGateName, bool tDelayed) { }
+	public TextMesh board;
+
+	public virtual void dataClear() { board.text = string.Empty; }
+	public virtual void dataAdd(string tCode, string tName, Texture2D tIcon, int tStatus, bool tCanLand, string tGateName, bool tDelayed) {
+		string line = tCode + "  " + VerticalList3D.statusText(tStatus, tCanLand, tGateName);
+		if(tDelayed) line += "  " + MainVars.correctString("DELAYED", "ATRASADO", "RETRASADO");
+		board.text += (board.text.Length > 0 ? "\n" : string.Empty) + line;
+	}
 }

@@ -1,8 +1,17 @@
 using UnityEngine;
 
+/// <summary>
+/// Tells how many gates the level needs. It leaves input free, since the gates are bought by
+/// tapping their pads.
+/// </summary>
 [System.Serializable]
 public class MoreGatesWindow : MonoBehaviour {
-	public virtual void WindowOpen(int tGates) { }
-	public virtual void WindowClose() { }
-	public virtual bool isOpened() { return false; }
+	public TextMesh message;
+
+	public virtual void WindowOpen(int tGates) {
+		message.text = MainVars.correctString("THIS LEVEL NEEDS " + tGates + " GATES: BUY MORE GATES", "ESTE NÍVEL PRECISA DE " + tGates + " PORTÕES: COMPRE MAIS PORTÕES", "ESTE NIVEL NECESITA " + tGates + " PARKINGS: COMPRA MÁS PARKINGS");
+		gameObject.SetActive(true);
+	}
+	public virtual void WindowClose() { gameObject.SetActive(false); }
+	public virtual bool isOpened() { return gameObject.activeSelf; }
 }
