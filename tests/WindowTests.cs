@@ -25,7 +25,7 @@ public class WindowTests : GameTest {
 		AirportScene scene = StartAirport();
 		MainVars.AirportData[0].TotalAircrafts = 7;
 		Tap(scene, scene.control.pauseButton);
-		Tap(scene, scene.control.wndPause.exitButton);
+		Tap(scene, scene.control.wndPause.transform.Find("PauseExit"));
 		EngineHost.Run(2);
 		Assert.Null(EngineHost.LoadedScene);
 		EngineHost.Run(2);
@@ -42,7 +42,7 @@ public class WindowTests : GameTest {
 		MainVars.AirportData[0].FailLevel();
 		EngineHost.Run(6.5f);
 		Assert.True(MainVars.WindowLocked);
-		Tap(scene, again ? scene.control.wndTry.tryButton : scene.control.wndTry.exitButton);
+		Tap(scene, again ? scene.control.wndTry.tryButton : scene.control.wndTry.transform.Find("TryAgainExit"));
 		EngineHost.Run(4);
 		Assert.Equal(loaded, EngineHost.LoadedScene);
 		Assert.Empty(EngineHost.Errors);

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Fades the screen to black over fadeTime real seconds (the game may be paused), then calls the
-/// function once.
-/// </summary>
 [System.Serializable]
 public class FadeControl : MonoBehaviour {
 	public Renderer fadeRenderer;
@@ -19,6 +15,7 @@ public class FadeControl : MonoBehaviour {
 	}
 	public virtual void Update() {
 		if(fadeValue < 1) {
+			// Real time: the game may be paused.
 			fadeValue = Mathf.Min(fadeValue + Time.unscaledDeltaTime / fadeTime, 1);
 			fadeRenderer.material.color = new Color(0, 0, 0, fadeValue);
 			if(fadeValue == 1) fadeFunction();

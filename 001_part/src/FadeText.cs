@@ -1,8 +1,8 @@
 using UnityEngine;
 
-/// <summary>A message (its object's text) shown for some seconds of game time, or for good when 0.</summary>
 [System.Serializable]
 public class FadeText : MonoBehaviour {
+	// 0: shown until the scene ends.
 	float timer;
 
 	public virtual void msgStart(int tSeconds) {

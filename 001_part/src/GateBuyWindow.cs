@@ -1,14 +1,10 @@
 using UnityEngine;
 
-/// <summary>
-/// Offers a locked gate for its store price; buy closes the window and calls the function, which
-/// buys the gate or opens the purchase window.
-/// </summary>
 [System.Serializable]
 public class GateBuyWindow : MonoBehaviour {
 	public Camera windowCamera;
 	public TextMesh title, priceText;
-	public MenuButton buyButton, cancelButton;
+	public MenuButton buyButton;
 	InputData inputData = new InputData(true, true);
 	System.Action buyFunction;
 	MenuButton pressed;
@@ -27,22 +23,19 @@ public class GateBuyWindow : MonoBehaviour {
 	}
 
 	public virtual void Update() {
-		if(inputData.getButtonDown()) {
-			pressed = buttonAt();
-			if(pressed != null) pressed.setState(1);
+		RaycastHit hit;
+		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
+		MenuButton button = Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform ? hit.transform.GetComponent<MenuButton>() : null;
+		if(inputData.getButtonDown() && button != null) {
+			pressed = button;
+			button.setState(1);
 		} else if(inputData.getButtonUp() && pressed != null) {
 			pressed.setState(0);
-			if(buttonAt() == pressed) {
+			if(button == pressed) {
 				WindowClose();
 				if(pressed == buyButton) buyFunction();
 			}
 			pressed = null;
 		}
-	}
-	MenuButton buttonAt() {
-		RaycastHit hit;
-		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
-		if(Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform) return hit.transform.GetComponent<MenuButton>();
-		return null;
 	}
 }

@@ -1,16 +1,12 @@
 using UnityEngine;
 
-/// <summary>
-/// The gate choice for the selected aircraft: a button per gate with its name and the state given
-/// by setGate (3 usable, 1 wrong type, 2 full, 0 locked). Only a usable gate answers a tap.
-/// </summary>
+/// <summary>A button per gate, in the state setGate gives (3 usable, 1 wrong type, 2 full, 0 locked).</summary>
 [System.Serializable]
 public class GateWindow : MonoBehaviour {
 	public Camera windowCamera;
 	public AirportControl control;
 	public TextMesh title;
 	public MenuButton[] gateButtons;
-	public MenuButton closeButton;
 	InputData inputData = new InputData(true, true);
 	System.Action<int> gateFunction;
 	int[] gateState;
@@ -36,26 +32,21 @@ public class GateWindow : MonoBehaviour {
 	public virtual bool isOpened() { return gameObject.activeSelf; }
 
 	public virtual void Update() {
-		if(inputData.getButtonDown()) {
-			pressed = buttonAt();
-			if(pressed != null) pressed.setState(1);
+		RaycastHit hit;
+		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
+		MenuButton button = Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform ? hit.transform.GetComponent<MenuButton>() : null;
+		if(inputData.getButtonDown() && button != null) {
+			pressed = button;
+			button.setState(1);
 		} else if(inputData.getButtonUp() && pressed != null) {
 			pressed.setState(0);
-			if(buttonAt() == pressed) {
-				if(pressed == closeButton) WindowClose();
-				int gate = System.Array.IndexOf(gateButtons, pressed);
-				if(gate >= 0 && gateState[gate] == 3) {
-					WindowClose();
-					gateFunction(gate);
-				}
+			int gate = System.Array.IndexOf(gateButtons, button);
+			// Not a gate: the close button.
+			if(button == pressed && (gate < 0 || gateState[gate] == 3)) {
+				WindowClose();
+				if(gate >= 0) gateFunction(gate);
 			}
 			pressed = null;
 		}
-	}
-	MenuButton buttonAt() {
-		RaycastHit hit;
-		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
-		if(Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform) return hit.transform.GetComponent<MenuButton>();
-		return null;
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-/// <summary>Shows the new level for showTime seconds of game time.</summary>
 [System.Serializable]
 public class LevelPass : MonoBehaviour {
 	public TextMesh levelText;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-/// <summary>The progress of the next scene's loading; the function feeds it every frame.</summary>
 [System.Serializable]
 public class LoadingBar : MonoBehaviour {
 	public Transform bar;

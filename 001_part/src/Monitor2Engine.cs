@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The tower's weather screen: wind, runway in use (09 lands east, 27 west) and precipitation
-/// (snow at airport 3, as the weather there shows).
-/// </summary>
+/// <summary>Runway 0 lands heading east (09), 1 west (27); airport 3 has snow for rain.</summary>
 [System.Serializable]
 public class Monitor2Engine : MonoBehaviour {
 	public TextMesh windText, weatherText;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-/// <summary>The tower's flight board: a line per listed flight.</summary>
 [System.Serializable]
 public class Monitor3Engine : MonoBehaviour {
 	public TextMesh board;

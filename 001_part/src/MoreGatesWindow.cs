@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Tells how many gates the level needs. It leaves input free, since the gates are bought by
-/// tapping their pads.
-/// </summary>
+/// <summary>Leaves input free: the gates are bought by tapping their pads.</summary>
 [System.Serializable]
 public class MoreGatesWindow : MonoBehaviour {
 	public TextMesh message;

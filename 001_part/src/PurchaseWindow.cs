@@ -1,11 +1,9 @@
 using UnityEngine;
 
-/// <summary>Tells how many coins a purchase lacks.</summary>
 [System.Serializable]
 public class PurchaseWindow : MonoBehaviour {
 	public Camera windowCamera;
 	public TextMesh message;
-	public MenuButton closeButton;
 	InputData inputData = new InputData(true, true);
 	MenuButton pressed;
 
@@ -21,19 +19,16 @@ public class PurchaseWindow : MonoBehaviour {
 	}
 
 	public virtual void Update() {
-		if(inputData.getButtonDown()) {
-			pressed = buttonAt();
-			if(pressed != null) pressed.setState(1);
-		} else if(inputData.getButtonUp() && pressed != null) {
-			pressed.setState(0);
-			if(buttonAt() == pressed) WindowClose();
-			pressed = null;
-		}
-	}
-	MenuButton buttonAt() {
 		RaycastHit hit;
 		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
-		if(Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform) return hit.transform.GetComponent<MenuButton>();
-		return null;
+		MenuButton button = Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform ? hit.transform.GetComponent<MenuButton>() : null;
+		if(inputData.getButtonDown() && button != null) {
+			pressed = button;
+			button.setState(1);
+		} else if(inputData.getButtonUp() && pressed != null) {
+			pressed.setState(0);
+			if(button == pressed) WindowClose();
+			pressed = null;
+		}
 	}
 }

@@ -1,14 +1,10 @@
 using UnityEngine;
 
-/// <summary>
-/// Opened after a crash or a failed level. Try again calls the function (a reload of this
-/// airport) before the fade; exit only fades, which leads to the main menu.
-/// </summary>
 [System.Serializable]
 public class TryAgainWindow : MonoBehaviour {
 	public Camera windowCamera;
 	public FadeControl fadeControl;
-	public MenuButton tryButton, exitButton;
+	public MenuButton tryButton;
 	InputData inputData = new InputData(true, true);
 	System.Action tryFunction;
 	MenuButton pressed;
@@ -21,12 +17,15 @@ public class TryAgainWindow : MonoBehaviour {
 	}
 
 	public virtual void Update() {
-		if(inputData.getButtonDown()) {
-			pressed = buttonAt();
-			if(pressed != null) pressed.setState(1);
+		RaycastHit hit;
+		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
+		MenuButton button = Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform ? hit.transform.GetComponent<MenuButton>() : null;
+		if(inputData.getButtonDown() && button != null) {
+			pressed = button;
+			button.setState(1);
 		} else if(inputData.getButtonUp() && pressed != null) {
 			pressed.setState(0);
-			if(buttonAt() == pressed) {
+			if(button == pressed) {
 				MainVars.WindowLocked = false;
 				gameObject.SetActive(false);
 				if(pressed == tryButton) tryFunction();
@@ -34,11 +33,5 @@ public class TryAgainWindow : MonoBehaviour {
 			}
 			pressed = null;
 		}
-	}
-	MenuButton buttonAt() {
-		RaycastHit hit;
-		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
-		if(Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform) return hit.transform.GetComponent<MenuButton>();
-		return null;
 	}
 }
