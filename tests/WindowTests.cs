@@ -1,10 +1,64 @@
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
+/// <summary>The windows as AirportControl opens them, tapped through their cameras.</summary>
 public class WindowTests : GameTest {
-	static void Tap(AirportScene scene, Component target) {
-		Vector3 at = scene.control.windowCamera.WorldToScreenPoint(target.transform.position);
+	static void Tap(Camera camera, Component target) {
+		Vector3 at = camera.WorldToScreenPoint(target.transform.position);
 		EngineHost.Tap(at.x, at.y);
+	}
+	static void Tap(AirportScene scene, Component target) { Tap(scene.control.windowCamera, target); }
+	static Transform Find(string name) { return System.Array.Find(EngineHost.Objects, g => g.name == name).transform; }
+
+	[Fact]
+	public void AUsableGateGoesToTheSelectedAircraftAndALockedOneDoesNothing() {
+		EngineHost.QueueRandom(0);
+		AirportScene scene = StartAirport();
+		List<AircraftControl> acf = (List<AircraftControl>)typeof(AirportControl).GetField("acfData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scene.control);
+		// Gate 0's aircraft leaves: an E190 arrives for it and is listed first.
+		AircraftControl parked = acf.Find(a => a.currentGate == 0);
+		parked.aircraftStatus = 15;
+		parked.newStatus = true;
+		EngineHost.Run(3);
+		AircraftControl arrival = acf.Find(a => a.aircraftStatus == 0);
+		Tap(scene.control.listVars.listCamera, Find("Row0"));
+		Tap(scene.control.menuVars.menuCamera, scene.control.menuVars.buttons[1]);
+		GateWindow window = scene.control.gateVars;
+		Assert.True(window.isOpened() && MainVars.WindowLocked);
+		Assert.Equal("GATE TO " + arrival.flightCode, window.title.text);
+		Assert.Equal(new[] { "GATE 1\nFREE", "GATE 2\nOCCUPIED", "GATE 3\nLOCKED" }, System.Array.ConvertAll(window.gateButtons, b => b.GetComponent<TextMesh>().text));
+		Tap(scene, window.gateButtons[2]);
+		Assert.True(window.isOpened());
+		Assert.Equal(-1, arrival.currentGate);
+		Tap(scene, window.gateButtons[0]);
+		Assert.False(window.isOpened() || MainVars.WindowLocked);
+		Assert.Equal(0, arrival.currentGate);
+	}
+
+	[Fact]
+	public void BuyingALockedGateNeedsItsPriceInCoins() {
+		AirportScene scene = StartAirport();
+		GateControl gate = scene.control.gates.gateList[2];
+		MainVars.giveItem("currency_coins", 1000);
+		foreach(string missing in new[] { "500", null }) {
+			// AirportControl reads the balance every 21 frames.
+			EngineHost.Run(1);
+			scene.control.mainCamera.transform.LookAt(gate.buyPad.transform.position);
+			Tap(scene.control.mainCamera, gate.buyPad.transform);
+			Assert.Equal("PRICE: 1500 COINS", scene.control.gateBuy.priceText.text);
+			Tap(scene, scene.control.gateBuy.buyButton);
+			Assert.Equal(missing != null, scene.control.wndPurchase.gameObject.activeSelf);
+			if(missing == null) break;
+			Assert.Equal("YOU NEED " + missing + " MORE COINS", scene.control.wndPurchase.message.text);
+			Assert.True(gate.gateLocked());
+			Tap(scene, Find("PurchaseClose"));
+			Assert.False(MainVars.WindowLocked);
+			MainVars.giveItem("currency_coins", 500);
+		}
+		Assert.False(gate.gateLocked());
+		Assert.Equal(0, MainVars.getCash());
 	}
 
 	[Fact]
@@ -25,7 +79,7 @@ public class WindowTests : GameTest {
 		AirportScene scene = StartAirport();
 		MainVars.AirportData[0].TotalAircrafts = 7;
 		Tap(scene, scene.control.pauseButton);
-		Tap(scene, scene.control.wndPause.transform.Find("PauseExit"));
+		Tap(scene, Find("PauseExit"));
 		EngineHost.Run(2);
 		Assert.Null(EngineHost.LoadedScene);
 		EngineHost.Run(2);
@@ -42,7 +96,7 @@ public class WindowTests : GameTest {
 		MainVars.AirportData[0].FailLevel();
 		EngineHost.Run(6.5f);
 		Assert.True(MainVars.WindowLocked);
-		Tap(scene, again ? scene.control.wndTry.tryButton : scene.control.wndTry.transform.Find("TryAgainExit"));
+		Tap(scene, again ? scene.control.wndTry.tryButton : Find("TryAgainExit"));
 		EngineHost.Run(4);
 		Assert.Equal(loaded, EngineHost.LoadedScene);
 		Assert.Empty(EngineHost.Errors);
