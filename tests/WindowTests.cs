@@ -10,13 +10,14 @@ public class WindowTests : GameTest {
 		EngineHost.Tap(at.x, at.y);
 	}
 	static void Tap(AirportScene scene, Component target) { Tap(scene.control.windowCamera, target); }
+	static List<AircraftControl> Aircraft(AirportScene scene) { return (List<AircraftControl>)typeof(AirportControl).GetField("acfData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scene.control); }
 	static Transform Find(string name) { return System.Array.Find(EngineHost.Objects, g => g.name == name).transform; }
 
 	[Fact]
 	public void AUsableGateGoesToTheSelectedAircraftAndALockedOneDoesNothing() {
 		EngineHost.QueueRandom(0);
 		AirportScene scene = StartAirport();
-		List<AircraftControl> acf = (List<AircraftControl>)typeof(AirportControl).GetField("acfData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scene.control);
+		List<AircraftControl> acf = Aircraft(scene);
 		// Gate 0's aircraft leaves: an E190 arrives for it and is listed first.
 		AircraftControl parked = acf.Find(a => a.currentGate == 0);
 		parked.aircraftStatus = 15;
@@ -100,5 +101,20 @@ public class WindowTests : GameTest {
 		EngineHost.Run(4);
 		Assert.Equal(loaded, EngineHost.LoadedScene);
 		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TheTowerScreensShowTheWindAndEachListedFlightOnce() {
+		EngineHost.QueueRandom(0);
+		AirportScene scene = StartAirport();
+		List<AircraftControl> acf = Aircraft(scene);
+		acf[0].aircraftStatus = 15;
+		acf[0].newStatus = true;
+		EngineHost.Run(3);
+		List<AircraftControl> listed = acf.FindAll(a => a.listShow);
+		string[] lines = scene.control.towerMonitor3.board.text.Split('\n');
+		Assert.Equal(listed.Count, lines.Length);
+		Assert.All(listed, a => Assert.Single(lines, l => l.StartsWith(a.flightCode + "  " + VerticalList3D.statusText(a.aircraftStatus, a.canLand, a.gateName))));
+		Assert.EndsWith("KT\nRUNWAY 09", scene.control.towerMonitor2.windText.text);
 	}
 }
