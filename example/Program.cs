@@ -1,17 +1,19 @@
 using System;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
 /// Plays the engine's part: sets the data folder, starts the game's variables as the intro scene
-/// does, builds the airport scene and runs it frame by frame.
+/// does, builds the airport scene and runs it frame by frame while a player plays it.
 /// </summary>
 public static class Program {
 	public static void Main(string[] args) {
-		string dataPath = args.Length > 0 ? args[0] : System.IO.Path.Combine(Environment.CurrentDirectory, "savedata");
-		EngineHost.Reset(dataPath);
+		Run(args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, "savedata"), 840, Console.Out);
+	}
+
+	public static void Run(string tDataPath, float tSeconds, TextWriter tOutput) {
+		EngineHost.Reset(tDataPath);
 		MainVars.readVars();
-		AirportScene scene = AirportScene.Build();
-		EngineHost.Run(5);
-		Console.WriteLine("Session ended.");
+		new Player(AirportScene.Build(), tOutput).play(tSeconds);
 	}
 }

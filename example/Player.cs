@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// A player at the screen: answers the aircraft that wait for it by taps at the screen points of the
+/// list row, the command and the gate, and prints each change of what the screen shows.
+/// </summary>
+public class Player {
+	public const float Step = 0.05f;
+	AirportControl control;
+	TextWriter output;
+	Dictionary<string, string> seen = new Dictionary<string, string>();
+	int lastRow = -1;
+	float nextTap;
+
+	public Player(AirportScene tScene, TextWriter tOutput) {
+		control = tScene.control;
+		output = tOutput;
+	}
+
+	/// <summary>Plays until the game time, then leaves through the pause window (or, after a crash, the try-again window).</summary>
+	public virtual void play(float tSeconds) {
+		while(Time.timeSinceLevelLoad < tSeconds || control.gateVars.isOpened()) {
+			EngineHost.Frame(Step);
+			look();
+			if(Time.timeSinceLevelLoad >= nextTap) act();
+		}
+		if(control.wndTry.gameObject.activeSelf) tap(control.windowCamera, GameObject.Find("TryAgainExit"));
+		else {
+			tap(control.windowCamera, control.pauseButton.gameObject);
+			tap(control.windowCamera, GameObject.Find("PauseExit"));
+		}
+		for(int n = 0; n < 200 && EngineHost.LoadedScene == null; n++) {
+			EngineHost.Frame(Step);
+			look();
+		}
+		print("scene", EngineHost.LoadedScene);
+	}
+
+	void act() {
+		nextTap = Time.timeSinceLevelLoad + 1;
+		if(control.gateVars.isOpened()) {
+			MenuButton gate = Array.Find(control.gateVars.gateButtons, b => b.GetComponent<TextMesh>().text.EndsWith(MainVars.correctString("FREE", "LIVRE", "LIBRE")));
+			tap(control.windowCamera, gate != null ? gate.gameObject : GameObject.Find("GateClose"));
+			return;
+		}
+		List<GameObject> rows = new List<GameObject>();
+		for(GameObject row; (row = GameObject.Find("Row" + rows.Count)) != null; ) rows.Add(row);
+		// One aircraft at a time moves on the apron (status 2, 7, 8, 9): the crossing, the gate, the
+		// pushback and the taxi wait until it is clear.
+		int moving = rows.FindAll(r => status(r) == 2 || status(r) >= 7 && status(r) <= 9).Count, next = -1;
+		for(int n = 1; n <= rows.Count && next < 0; n++) {
+			GameObject row = rows[(lastRow + n) % rows.Count];
+			int s = status(row);
+			if(row.transform.Find("Alert").gameObject.activeSelf && (moving == 0 || (s == 8 ? moving == 1 : s != 3 && s != 4 && s != 6))) next = (lastRow + n) % rows.Count;
+		}
+		// Time runs four times faster while nothing waits.
+		if((next < 0) == (Time.timeScale == 1)) tap(control.windowCamera, control.controlKeys[2]);
+		if(next < 0) return;
+		lastRow = next;
+		if(!rows[next].transform.Find("Selected").gameObject.activeSelf) tap(control.listVars.listCamera, rows[next]);
+		// The first shown and enabled command, but not a change of a gate already given.
+		MenuCam menu = control.menuVars;
+		for(int n = 0; n < menu.buttons.Length; n++) if(menu.buttons[n].gameObject.activeSelf && menu.labels[n].textMesh.color != Color.gray && menu.labels[n].textMesh.text != MainVars.correctString("CHANGE GATE", "MUDAR PORTÃO", "CAMBIAR PARKING")) {
+				tap(menu.menuCamera, menu.buttons[n].gameObject);
+				break;
+			}
+	}
+
+	void tap(Camera tCamera, GameObject tTarget) {
+		Vector3 at = tCamera.WorldToScreenPoint(tTarget.transform.position);
+		EngineHost.Tap(at.x, at.y, Step);
+		look();
+	}
+
+	void look() {
+		TitleBar bar = control.titleBar;
+		show("title", bar.levelText.text + "  " + bar.aircraftText.text + "  " + bar.missedText.text + "  coins " + bar.cashText.text);
+		show("radio", control.wndVoice.labelBoxes[0].text);
+		show("tower", control.towerMonitor2.weatherText.text);
+		foreach(Component window in new Component[] { control.gateVars, control.gateBuy, control.wndPurchase, control.wndPause, control.wndTry, control.wndNeeded, control.wndLevel, control.msgCrash, control.msgMissed, control.msgDanger, control.msgNose })
+			show(window.name, window.gameObject.activeSelf ? string.Join(" | ", Array.ConvertAll(window.GetComponentsInChildren<TextMesh>(), t => t.text)) : string.Empty);
+		for(int n = 0; GameObject.Find("Row" + n) != null; n++) {
+			Transform row = GameObject.Find("Row" + n).transform;
+			show("list " + text(row, "Name"), text(row, "Model") + " " + text(row, "Status"));
+		}
+	}
+
+	/// <summary>The status whose text the row shows, the gate name aside.</summary>
+	static int status(GameObject tRow) {
+		string shown = text(tRow.transform, "Status");
+		for(int n = 16; n >= 0; n--) if(shown == VerticalList3D.statusText(n, false, null) || shown.StartsWith(VerticalList3D.statusText(n, false, null) + " ")) return n;
+		return -1;
+	}
+
+	static string text(Transform tRow, string tPart) { return tRow.Find(tPart).GetComponent<TextMesh>().text; }
+
+	void show(string tKey, string tText) {
+		string last;
+		if(seen.TryGetValue(tKey, out last) && last == tText) return;
+		seen[tKey] = tText;
+		if(tText.Length > 0) print(tKey, tText);
+	}
+
+	void print(string tWhat, string tText) {
+		int time = (int)Time.timeSinceLevelLoad;
+		output.WriteLine((time / 60).ToString("00") + ":" + (time % 60).ToString("00") + "  " + tWhat.PadRight(16) + tText.Replace("\n", " "));
+	}
+}
