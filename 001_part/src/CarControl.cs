@@ -25,6 +25,7 @@ public class CarControl : MonoBehaviour {
 		acName = tAcName;
 		rwy = tRwy;
 		startTrack(tStart, nextOf(tStart));
+		place(nextPoint.transform.position - tStart.transform.position);
 	}
 	public virtual void setPaxData(PaxControl tPax) { paxData = tPax; }
 	public virtual void Update() {
@@ -46,10 +47,13 @@ public class CarControl : MonoBehaviour {
 				killMe = true;
 				return;
 			}
-			// The overshoot carries into the next leg, so a waiting car stands just past its node.
-			carPos.calcTrack(currentPoint, nextPoint, nextOf(nextPoint));
 			isWaiting = currentPoint.pointFunction == "wait";
-			if(isWaiting && paxData != null) paxData.paxStart();
+			if(!isWaiting) carPos.calcTrack(currentPoint, nextPoint, nextOf(nextPoint));
+			else {
+				// It stands on the node itself, keeping its heading, and leaves from there.
+				startTrack(currentPoint, nextPoint);
+				if(paxData != null) paxData.paxStart();
+			}
 		}
 		place(carPos.position - carPos.lastPosition);
 		wagonRecalc(Time.deltaTime, carPos.speed);
@@ -86,7 +90,7 @@ public class CarControl : MonoBehaviour {
 		nextPoint = tTo;
 		carPos = new CarPosition();
 		carPos.calcTrack(true, 0, tFrom, 0, tTo, nextOf(tTo));
-		place(tTo.transform.position - tFrom.transform.position);
+		carPos.lastPosition = carPos.position;
 	}
 	void place(Vector3 dir) {
 		transform.position = carPos.position;
