@@ -57,6 +57,7 @@ public class ScreenTests : GameTest {
 		// Gate 1's aircraft is gone: an arrival comes for the gate, first in the list.
 		AtGate(0).aircraftStatus = 15;
 		AtGate(0).newStatus = true;
+		control.gates.gateList[0].forceKill();
 		for(int n = 0; n < 300 && Text(Row(0), "Status") != "APPROACH"; n++) EngineHost.Frame(0.1f);
 		TapAt(control.listVars.listCamera, Row(0));
 		Assert.Equal("LAND", control.menuVars.labels[0].textMesh.text);

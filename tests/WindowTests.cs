@@ -22,6 +22,7 @@ public class WindowTests : GameTest {
 		AircraftControl parked = acf.Find(a => a.currentGate == 0);
 		parked.aircraftStatus = 15;
 		parked.newStatus = true;
+		scene.control.gates.gateList[0].forceKill();
 		EngineHost.Run(3);
 		AircraftControl arrival = acf.Find(a => a.aircraftStatus == 0);
 		Tap(scene.control.listVars.listCamera, Find("Row0"));
