@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The example's session, played by its player by taps, twice on one data folder.</summary>
+public class ExampleTests : GameTest {
+	List<string> Session(float seconds) {
+		StringWriter output = new StringWriter();
+		Program.Run(dataPath, seconds, output);
+		Assert.Empty(EngineHost.Errors);
+		return new List<string>(output.ToString().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+	}
+
+	static string Title(string line) { return line.Substring(line.IndexOf(" title ") + 7).Trim(); }
+
+	[Fact]
+	public void ASessionLandsParksAndCountsFlightsAndTheNextRunStartsFromItsSave() {
+		List<string> first = Session(720);
+		// The first arrival, as the list shows it: "MM:SS  list CODE    MODEL APPROACH".
+		string arrival = first.Find(l => l.EndsWith("APPROACH")).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[2];
+		foreach(string status in new[] { "CLEARED TO LAND", "TAXI GATE", "PARKED GATE" }) Assert.Contains(first, l => l.Contains("list " + arrival) && l.Contains(status));
+		Assert.Contains(first, l => l.Contains("AIRCRAFT 1/3"));
+		Assert.Contains(first, l => l.Contains("NEW LEVEL 2"));
+		Assert.EndsWith("scene           main_menu", first[first.Count - 1]);
+		string saved = Title(first.FindLast(l => l.Contains(" title ")));
+		Assert.StartsWith("LEVEL 2", saved);
+		Assert.Equal(saved, Title(Session(1).Find(l => l.Contains(" title "))));
+	}
+}
