@@ -14,6 +14,7 @@ public class Player {
 	Dictionary<string, string> seen = new Dictionary<string, string>();
 	int lastRow = -1;
 	float nextTap;
+	bool rained;
 
 	public Player(AirportScene tScene, TextWriter tOutput) {
 		control = tScene.control;
@@ -26,6 +27,11 @@ public class Player {
 			EngineHost.Frame(Step);
 			look();
 			if(Time.timeSinceLevelLoad >= nextTap) act();
+			// Once the level allows rain, the next frame's rain roll makes it rain.
+			if(!rained && MainVars.AirportData[MainVars.CurrentAirport].CurrentLevel >= 2) {
+				EngineHost.QueueRandom(2225);
+				rained = true;
+			}
 		}
 		if(control.wndTry.gameObject.activeSelf) tap(control.windowCamera, GameObject.Find("TryAgainExit"));
 		else {
@@ -48,13 +54,15 @@ public class Player {
 		}
 		List<GameObject> rows = new List<GameObject>();
 		for(GameObject row; (row = GameObject.Find("Row" + rows.Count)) != null; ) rows.Add(row);
-		// One aircraft at a time moves on the apron (status 2, 7, 8, 9): the crossing, the gate, the
-		// pushback and the taxi wait until it is clear.
+		// One aircraft at a time moves on the apron (status 2, 7, 8, 9), and nothing enters the
+		// runway (crossing, line up) while an arrival is cleared to land: the others wait.
 		int moving = rows.FindAll(r => status(r) == 2 || status(r) >= 7 && status(r) <= 9).Count, next = -1;
+		bool landing = rows.Exists(r => text(r.transform, "Status") == VerticalList3D.statusText(0, true, null));
 		for(int n = 1; n <= rows.Count && next < 0; n++) {
 			GameObject row = rows[(lastRow + n) % rows.Count];
 			int s = status(row);
-			if(row.transform.Find("Alert").gameObject.activeSelf && (moving == 0 || (s == 8 ? moving == 1 : s != 3 && s != 4 && s != 6))) next = (lastRow + n) % rows.Count;
+			bool apron = s == 3 || s == 4 || s == 6 || s == 8, runway = s == 3 || s == 10;
+			if(row.transform.Find("Alert").gameObject.activeSelf && !(apron && moving > (s == 8 ? 1 : 0)) && !(runway && landing)) next = (lastRow + n) % rows.Count;
 		}
 		// Time runs four times faster while nothing waits.
 		if((next < 0) == (Time.timeScale == 1)) tap(control.windowCamera, control.controlKeys[2]);
