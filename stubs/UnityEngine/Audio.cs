@@ -1,94 +1,46 @@
 // Stand-in for the Unity engine: AudioClip, AudioSource and AudioListener (no sound, only timing).
-using System.Collections.Generic;
+using System;
 
 namespace UnityEngine {
 	public class AudioClip : Object {
-		private readonly float clipLength;
-
 		public AudioClip(string name, float length) {
 			this.name = name;
-			clipLength = length;
+			this.length = length;
 		}
 
-		public float length { get { return clipLength; } }
+		public float length { get; }
 	}
 
-	public class AudioSource : Behaviour {
-		[SerializeField] private AudioClip sourceClip;
-		[SerializeField] private float sourceVolume = 1f;
-		[SerializeField] private float sourcePitch = 1f;
-		[SerializeField] private int sourcePriority = 128;
-		[SerializeField] private bool sourceLoop;
-		[SerializeField] private bool sourceMute;
-		[SerializeField] private bool sourcePlayOnAwake;
+	// Plays its clip for the clip's length (at its pitch), or on and on when looping.
+	public class AudioSource : Component {
+		float level = 1f;
 
-		private bool playing;
-		private float position;
-		private readonly List<float> oneShotsLeft = new List<float>();
-
-		public AudioClip clip { get { return sourceClip; } set { sourceClip = value; } }
-		public float volume { get { return sourceVolume; } set { sourceVolume = Mathf.Clamp01(value); } }
-		public float pitch { get { return sourcePitch; } set { sourcePitch = value; } }
-		public int priority { get { return sourcePriority; } set { sourcePriority = value; } }
-		public bool loop { get { return sourceLoop; } set { sourceLoop = value; } }
-		public bool mute { get { return sourceMute; } set { sourceMute = value; } }
-		public bool playOnAwake { get { return sourcePlayOnAwake; } set { sourcePlayOnAwake = value; } }
-
-		public bool isPlaying { get { return playing || oneShotsLeft.Count > 0; } }
-
-		public float time { get { return position; } set { position = value < 0f ? 0f : value; } }
-
-		private bool CanPlay() {
-			if (gameObject != null && (!enabled || !gameObject.activeInHierarchy)) {
-				Debug.LogWarning("Can not play a disabled audio source (" + name + ")");
-				return false;
-			}
-			return true;
-		}
+		public AudioClip clip { get; set; }
+		public float volume { get { return level; } set { level = Mathf.Clamp01(value); } }
+		public float pitch { get; set; } = 1f;
+		public int priority { get; set; } = 128;
+		public bool loop { get; set; }
+		[field: NonSerialized] public bool isPlaying { get; private set; }
+		[field: NonSerialized] public float time { get; set; }
 
 		public void Play() {
-			if (sourceClip == null || !CanPlay()) return;
-			playing = true;
-			position = 0f;
+			if (clip == null || !gameObject.activeInHierarchy) return;
+			isPlaying = true;
+			time = 0f;
 		}
 
 		public void Stop() {
-			playing = false;
-			position = 0f;
-			oneShotsLeft.Clear();
-		}
-
-		public void Pause() { playing = false; }
-
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-		public void PlayOneShot(AudioClip clip, float volumeScale) {
-			if (clip == null || !CanPlay()) return;
-			oneShotsLeft.Add(clip.length);
-		}
-
-		internal override void OnEngineAwake() {
-			if (sourcePlayOnAwake && enabled) Play();
+			isPlaying = false;
+			time = 0f;
 		}
 
 		// Called by the host after LateUpdate with the frame's game seconds.
 		internal void Advance(float deltaTime) {
-			if (isPlaying && gameObject != null && (!enabled || !gameObject.activeInHierarchy)) {
-				// A disabled or inactive source goes silent, as in the engine.
-				Stop();
-				return;
-			}
-			float rate = System.Math.Abs(sourcePitch);
-			if (playing && sourceClip != null) {
-				position += deltaTime * rate;
-				if (position >= sourceClip.length) {
-					if (sourceLoop && sourceClip.length > 0f) position %= sourceClip.length;
-					else { playing = false; position = 0f; }
-				}
-			}
-			for (int i = oneShotsLeft.Count - 1; i >= 0; i--) {
-				oneShotsLeft[i] -= deltaTime * rate;
-				if (oneShotsLeft[i] <= 0f) oneShotsLeft.RemoveAt(i);
+			if (!isPlaying || clip == null) return;
+			if (!gameObject.activeInHierarchy) Stop();
+			else if ((time += deltaTime * Math.Abs(pitch)) >= clip.length) {
+				if (loop && clip.length > 0f) time %= clip.length;
+				else Stop();
 			}
 		}
 	}

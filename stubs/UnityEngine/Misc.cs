@@ -3,36 +3,21 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine {
-	public enum SystemLanguage { English, Portuguese, Spanish, French, German, Italian, Japanese, Chinese, Russian, Unknown }
-
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer, OSXPlayer, LinuxPlayer, WindowsEditor, OSXEditor, LinuxEditor }
+	public enum SystemLanguage { English, Portuguese, Spanish, French }
 
 	public static class Application {
-		private static string dataFolder = Path.Combine(Path.GetTempPath(), "unity-standin", "persistent");
-		private static bool dataFolderMade;
+		static string dataFolder = Path.Combine(Path.GetTempPath(), "unity-standin", "persistent");
 
+		// Set by EngineHost.Reset.
 		public static string persistentDataPath {
-			get {
-				if (!dataFolderMade) {
-					Directory.CreateDirectory(dataFolder);
-					dataFolderMade = true;
-				}
-				return dataFolder;
-			}
-			set {
-				dataFolder = value;
-				dataFolderMade = false;
-			}
+			get { Directory.CreateDirectory(dataFolder); return dataFolder; }
+			internal set { dataFolder = value; }
 		}
 
-		public static string dataPath { get { return Path.Combine(Path.GetTempPath(), "unity-standin", "data"); } }
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
-		public static int targetFrameRate { get; set; } = -1;
+		public static SystemLanguage systemLanguage { get; set; }
 
 		public static void Quit() { EngineHost.QuitCalled = true; }
 	}
@@ -51,145 +36,62 @@ namespace UnityEngine {
 	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
 
 	public static class QualitySettings {
-		private static int level;
-
 		public static AnisotropicFiltering anisotropicFiltering { get; set; } = AnisotropicFiltering.Enable;
 
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = index; }
-		public static int GetQualityLevel() { return level; }
-
-		internal static void ResetDefaults() {
-			level = 0;
-			anisotropicFiltering = AnisotropicFiltering.Enable;
-		}
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { }
 	}
 
-	public class AsyncOperation : YieldInstruction {
+	public class AsyncOperation {
 		public float progress { get; internal set; }
-		public bool isDone { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public static class Resources {
-		public static AsyncOperation UnloadUnusedAssets() {
-			return new AsyncOperation { progress = 1f, isDone = true };
-		}
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { progress = 1f }; }
 	}
 
 	public static class Debug {
-		private static string Text(object message) { return message == null ? "Null" : message.ToString(); }
-
-		public static void Log(object message) { Console.WriteLine(Text(message)); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); }
+		public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
 	}
 
+	// Kept in PlayerPrefs.json under persistentDataPath, each value with its kind in front: i, f or s.
 	public static class PlayerPrefs {
-		private const string FileName = "PlayerPrefs.txt";
-		private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		private static string loadedFrom;
+		static Dictionary<string, string> values;
 
-		private static string FilePath { get { return Path.Combine(Application.persistentDataPath, FileName); } }
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
-		// Reads the file again (EngineHost.Reset); also done on first use and when the folder changes.
+		static PlayerPrefs() { Reload(); }
+
 		internal static void Reload() {
-			values.Clear();
-			string path = FilePath;
-			loadedFrom = Application.persistentDataPath;
-			if (!File.Exists(path)) return;
-			foreach (string line in File.ReadAllLines(path, Encoding.UTF8)) {
-				string[] parts = line.Split('\t');
-				if (parts.Length != 3) continue;
-				string key = Unescape(parts[1]);
-				string raw = Unescape(parts[2]);
-				switch (parts[0]) {
-					case "i":
-						int i;
-						if (int.TryParse(raw, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) values[key] = i;
-						break;
-					case "f":
-						float f;
-						if (float.TryParse(raw, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) values[key] = f;
-						break;
-					case "s":
-						values[key] = raw;
-						break;
-				}
-			}
+			values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
+				: new Dictionary<string, string>();
 		}
 
-		private static void EnsureLoaded() {
-			if (loadedFrom != Application.persistentDataPath) Reload();
-		}
-
-		private static void Write() {
-			StringBuilder sb = new StringBuilder();
-			foreach (KeyValuePair<string, object> pair in values) {
-				string kind, raw;
-				if (pair.Value is int) { kind = "i"; raw = ((int)pair.Value).ToString(CultureInfo.InvariantCulture); }
-				else if (pair.Value is float) { kind = "f"; raw = ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture); }
-				else { kind = "s"; raw = (string)pair.Value; }
-				sb.Append(kind).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(raw)).Append('\n');
-			}
-			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
-		}
-
-		private static string Escape(string s) {
-			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-		}
-
-		private static string Unescape(string s) {
-			StringBuilder sb = new StringBuilder(s.Length);
-			for (int i = 0; i < s.Length; i++) {
-				char c = s[i];
-				if (c == '\\' && i + 1 < s.Length) {
-					char n = s[++i];
-					sb.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-				}
-				else sb.Append(c);
-			}
-			return sb.ToString();
-		}
-
-		private static void Set(string key, object value) {
-			EnsureLoaded();
+		static void Set(string key, string value) {
 			values[key] = value;
-			Write();
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
 		}
 
-		private static T Get<T>(string key, T defaultValue) {
-			EnsureLoaded();
-			object v;
-			return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
+		static string Get(string key, char kind) {
+			string value;
+			return values.TryGetValue(key, out value) && value[0] == kind ? value.Substring(1) : null;
 		}
 
-		public static bool HasKey(string key) { EnsureLoaded(); return values.ContainsKey(key); }
+		public static bool HasKey(string key) { return values.ContainsKey(key); }
+		public static void SetInt(string key, int value) { Set(key, "i" + value.ToString(CultureInfo.InvariantCulture)); }
+		public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture)); }
+		public static void SetString(string key, string value) { Set(key, "s" + value); }
 
-		public static void SetInt(string key, int value) { Set(key, value); }
-		public static int GetInt(string key) { return Get(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-
-		public static void SetString(string key, string value) { Set(key, value ?? string.Empty); }
-		public static string GetString(string key) { return Get(key, string.Empty); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-
-		public static void DeleteKey(string key) {
-			EnsureLoaded();
-			if (values.Remove(key)) Write();
+		public static int GetInt(string key) {
+			string value = Get(key, 'i');
+			return value == null ? 0 : int.Parse(value, CultureInfo.InvariantCulture);
 		}
 
-		public static void DeleteAll() {
-			EnsureLoaded();
-			values.Clear();
-			Write();
+		public static float GetFloat(string key) {
+			string value = Get(key, 'f');
+			return value == null ? 0f : float.Parse(value, CultureInfo.InvariantCulture);
 		}
 
-		public static void Save() { EnsureLoaded(); Write(); }
+		public static string GetString(string key) { return Get(key, 's') ?? string.Empty; }
 	}
 }
 
@@ -198,8 +100,8 @@ namespace UnityEngine.SceneManagement {
 		public static void LoadScene(string sceneName) { EngineHost.LoadedScene = sceneName; }
 
 		public static AsyncOperation LoadSceneAsync(string sceneName) {
-			EngineHost.LoadedScene = sceneName;
-			return new AsyncOperation { progress = 0.9f, isDone = true };
+			LoadScene(sceneName);
+			return new AsyncOperation { progress = 0.9f };
 		}
 	}
 }

@@ -4,8 +4,6 @@ using System;
 namespace UnityEngine.SocialPlatforms {
 	public interface ILocalUser {
 		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
@@ -22,22 +20,17 @@ namespace UnityEngine.SocialPlatforms {
 		void ReportScore(long score, string board, Action<bool> callback);
 		void LoadAchievements(Action<IAchievement[]> callback);
 		void ShowAchievementsUI();
-		void ShowLeaderboardUI();
 	}
 
 	// The default platform: nobody is ever signed in, so every request answers false.
-	internal sealed class LocalPlatform : ISocialPlatform, ILocalUser {
+	sealed class LocalPlatform : ISocialPlatform, ILocalUser {
 		public ILocalUser localUser { get { return this; } }
 		public bool authenticated { get { return false; } }
-		public string userName { get { return string.Empty; } }
-		public string id { get { return "0"; } }
-
-		public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { if (callback != null) callback(false); }
-		public void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
-		public void LoadAchievements(Action<IAchievement[]> callback) { if (callback != null) callback(new IAchievement[0]); }
+		public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback?.Invoke(false); }
+		public void ReportScore(long score, string board, Action<bool> callback) { callback?.Invoke(false); }
+		public void LoadAchievements(Action<IAchievement[]> callback) { callback?.Invoke(new IAchievement[0]); }
 		public void ShowAchievementsUI() { Debug.Log("[Social stand-in] achievements UI (local platform, not signed in)"); }
-		public void ShowLeaderboardUI() { Debug.Log("[Social stand-in] leaderboard UI (local platform, not signed in)"); }
 	}
 }
 
@@ -45,7 +38,7 @@ namespace UnityEngine {
 	using UnityEngine.SocialPlatforms;
 
 	public static class Social {
-		private static ISocialPlatform active = new LocalPlatform();
+		static ISocialPlatform active = new LocalPlatform();
 
 		public static ISocialPlatform Active {
 			get { return active; }
@@ -53,17 +46,9 @@ namespace UnityEngine {
 		}
 
 		public static ILocalUser localUser { get { return active.localUser; } }
-
-		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
-			active.ReportProgress(achievementID, progress, callback);
-		}
-
-		public static void ReportScore(long score, string board, Action<bool> callback) {
-			active.ReportScore(score, board, callback);
-		}
-
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { active.ReportProgress(achievementID, progress, callback); }
+		public static void ReportScore(long score, string board, Action<bool> callback) { active.ReportScore(score, board, callback); }
 		public static void LoadAchievements(Action<IAchievement[]> callback) { active.LoadAchievements(callback); }
 		public static void ShowAchievementsUI() { active.ShowAchievementsUI(); }
-		public static void ShowLeaderboardUI() { active.ShowLeaderboardUI(); }
 	}
 }
