@@ -88,9 +88,11 @@ public class SoundTests : GameTest {
 		Assert.True(weather.airportLights[1].activeSelf);
 		Assert.Equal(0.5f, weather.sunLight.intensity);
 		Assert.Equal(new Color(0.65f, 0.65f, 0.65f), weather.smokeColor());
+		Assert.Equal("RAIN", scene.control.towerMonitor2.weatherText.text);
 		EngineHost.Run(11, 0.5f);
 		Assert.False(scene.control.rainVars.isRaining);
 		Assert.False(weather.airportLights[1].activeSelf);
 		Assert.Equal(1f, weather.sunLight.intensity);
+		Assert.Equal("NO PRECIPITATION", scene.control.towerMonitor2.weatherText.text);
 	}
 }
