@@ -11,7 +11,7 @@ public partial class AirportScene {
 		hiss.clip = new AudioClip("RadioHiss", 1);
 		hiss.loop = true;
 		VoiceControl wndVoice = control.wndVoice = voice.AddComponent<VoiceControl>();
-		wndVoice.labelBoxes = new TextMesh[] { Make<TextMesh>("Subtitle", new Vector3(0, -2000, 10)) };
+		wndVoice.labelBoxes = new TextMesh[] { Make<TextMesh>("Subtitle", ScreenSpot(new Vector3(0, -2000, 0), 480, 250)) };
 		wndVoice.numberClips = new PilotVoice[] { Voice("Number", 10), Voice("Number", 10) };
 		wndVoice.radioClips = new PilotVoice[] { Voice("Radio", 16), Voice("Radio", 16) };
 		wndVoice.companyClips = new PilotVoice[] { Voice("Company", 6), Voice("Company", 6) };
