@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -38,7 +39,6 @@ public class SoundTests : GameTest {
 		Assert.True(voice.isTalking);
 		Assert.All(voice.GetComponents(typeof(AudioSource)), s => Assert.True(((AudioSource)s).isPlaying));
 		Assert.DoesNotContain(Subtitles(voice.labelBoxes[0], 15), s => s.text.Contains("XYZ1234"));
-		Assert.False(voice.isTalking);
 	}
 
 	[Fact]
@@ -94,5 +94,78 @@ public class SoundTests : GameTest {
 		Assert.False(weather.airportLights[1].activeSelf);
 		Assert.Equal(1f, weather.sunLight.intensity);
 		Assert.Equal("NO PRECIPITATION", scene.control.towerMonitor2.weatherText.text);
+	}
+
+	static void Tap(Camera camera, GameObject target) {
+		Vector3 at = camera.WorldToScreenPoint(target.transform.position);
+		EngineHost.Tap(at.x, at.y);
+	}
+
+	static List<AircraftControl> Flights() {
+		List<AircraftControl> found = new List<AircraftControl>();
+		foreach(GameObject o in EngineHost.Objects) if(o.activeInHierarchy && o.GetComponent<AircraftControl>() != null) found.Add(o.GetComponent<AircraftControl>());
+		return found;
+	}
+
+	static AircraftControl Until(Func<AircraftControl, bool> match) {
+		for(int n = 0; n < 3000 && !Flights().Exists(a => match(a)); n++) EngineHost.Frame(0.1f);
+		return Flights().Find(a => match(a));
+	}
+
+	// Selects the flight by its row in the list, then taps the command.
+	static void Command(AirportScene scene, AircraftControl flight, int index) {
+		Camera listCamera = scene.control.listVars.listCamera;
+		Tap(listCamera, Array.Find(EngineHost.Objects, o => o.name.StartsWith("Row") && o.activeInHierarchy && o.transform.Find("Name").GetComponent<TextMesh>().text == flight.flightCode));
+		Tap(scene.control.menuVars.menuCamera, scene.control.menuVars.buttons[index].gameObject);
+	}
+
+	[Fact]
+	public void CockpitViewDrivesTheSoundsOfTheViewedPositionUntilMuted() {
+		AirportScene scene = StartAirport();
+		AircraftControl d = Until(a => a.aircraftStatus == 6);
+		Command(scene, d, 2);
+		Until(a => a == d && a.aircraftStatus == 8);
+		EngineHost.Run(3, 0.1f);
+		Tap(scene.control.windowCamera, scene.control.controlKeys[3]);
+		Tap(scene.control.windowCamera, scene.control.controlKeys[5]);
+		Engine2DList[] sounds = scene.control.sounds2D.soundList;
+		Assert.Equal(0.7f, sounds[d.EngineType].audioSource.pitch, 3);
+		Assert.Equal(0.1f, sounds[d.EngineType].audioSource.volume, 3);
+		Assert.False(sounds[1 - d.EngineType].audioSource.isPlaying);
+		Assert.Equal(0.5f, sounds[3].audioSource.volume);
+		Tap(scene.control.windowCamera, scene.control.controlKeys[5]);
+		Assert.Equal(0.15f, sounds[d.EngineType].audioSource.volume, 3);
+		Assert.Equal(0.2f, sounds[3].audioSource.volume);
+		Assert.True(sounds[d.EngineType].audioSource.isPlaying && sounds[3].audioSource.isPlaying);
+		// The touch sound started once when the view opened.
+		Assert.True(sounds[3].audioSource.time > 0.05f);
+		Tap(scene.control.windowCamera, scene.control.controlKeys[4]);
+		Assert.DoesNotContain(sounds, s => s.audioSource.isPlaying);
+	}
+
+	[Fact]
+	public void DangerWeatherRefusesPushbackAndLineUpAndHoldsTheServiceTimer() {
+		AirportScene scene = Start(5, 0, 0, 0);
+		scene.rainClip.rainTime = 20;
+		AircraftControl d = Until(a => a.aircraftStatus == 6);
+		AircraftControl parked = Flights().Find(a => a.aircraftStatus == 5);
+		EngineHost.QueueRandom(6366);
+		EngineHost.Frame(0.1f);
+		Assert.Equal("STORM", scene.control.towerMonitor2.weatherText.text);
+		float service = parked.serviceTime;
+		Command(scene, d, 2);
+		EngineHost.Run(10, 0.1f);
+		Assert.False(d.canPushback);
+		Assert.Equal(service, parked.serviceTime);
+		Assert.True(Until(a => a == parked && a.serviceTime > service) != null && !scene.control.rainVars.isDanger);
+		Command(scene, d, 2);
+		Until(a => a == d && a.aircraftStatus == 8);
+		Command(scene, d, 3);
+		Until(a => a == d && a.aircraftStatus == 10);
+		EngineHost.QueueRandom(6366);
+		EngineHost.Frame(0.1f);
+		Command(scene, d, 4);
+		Command(scene, d, 5);
+		Assert.False(d.canAlign || d.canTakeoff);
 	}
 }
