@@ -109,7 +109,7 @@ public class SoundTests : GameTest {
 
 	static AircraftControl Until(Func<AircraftControl, bool> match) {
 		for(int n = 0; n < 3000 && !Flights().Exists(a => match(a)); n++) EngineHost.Frame(0.1f);
-		return Flights().Find(a => match(a));
+		return Assert.Single(Flights(), a => match(a));
 	}
 
 	// Selects the flight by its row in the list, then taps the command.
@@ -157,7 +157,8 @@ public class SoundTests : GameTest {
 		EngineHost.Run(10, 0.1f);
 		Assert.False(d.canPushback);
 		Assert.Equal(service, parked.serviceTime);
-		Assert.True(Until(a => a == parked && a.serviceTime > service) != null && !scene.control.rainVars.isDanger);
+		Until(a => a == parked && a.serviceTime > service);
+		Assert.False(scene.control.rainVars.isDanger);
 		Command(scene, d, 2);
 		Until(a => a == d && a.aircraftStatus == 8);
 		Command(scene, d, 3);
@@ -167,5 +168,6 @@ public class SoundTests : GameTest {
 		Command(scene, d, 4);
 		Command(scene, d, 5);
 		Assert.False(d.canAlign || d.canTakeoff);
+		Assert.Equal(10, d.aircraftStatus);
 	}
 }
