@@ -30,8 +30,9 @@ public partial class AirportScene {
 			gc.gateName = "GATE " + (g + 1);
 			gc.gateType = gateTypes[g];
 			gc.storeName = "gate_0" + (g + 1);
-			gc.buyPad = Make("Pad" + g, new Vector3(x, 1, 200), gc.transform);
-			Box(gc.buyPad, new Vector3(30, 2, 15));
+			// A sign above the gate, clear of the parked aircraft.
+			gc.buyPad = Make("Pad" + g, new Vector3(x, 14, 200), gc.transform);
+			Box(gc.buyPad, new Vector3(30, 8, 4));
 			gc.parkPoint = W("Park" + g, x, 0, 175, 2, "park", "v");
 			AirportWaypoint push = W("Push" + g, x, 0, 120, 2, "", "v", 20), pushEast = W("PushEast" + g, x + 30, 0, 120, 2, "pushend", ""), pushWest = W("PushWest" + g, x - 30, 0, 120, 2, "pushend", "");
 			Link(lane[g + 1], gc.parkPoint, lane[g], lane[g + 2]);
@@ -54,8 +55,8 @@ public partial class AirportScene {
 
 	/// <summary>
 	/// The nodes of one direction: approach, landing with a short and a regular exit, the go-around
-	/// circuit, the holding point and runway entry, the takeoff with its abort exit. s is 1 for runway 0 (toward +X),
-	/// -1 for runway 1. Returns the holding point.
+	/// circuit, the holding point and runway entry, the takeoff with its abort exit. s is 1 for
+	/// runway 0 (toward +X), -1 for runway 1. Returns the holding point.
 	/// </summary>
 	AirportWaypoint BuildRunway(int r, float s, AirportWaypoint cross, AirportWaypoint gate) {
 		AirportWaypoint approach = W("Approach" + r, -1000 * s, 90, 0, 30, "", "g"), final = W("Final" + r, -880 * s, 80, 0, 29, "", "g");
