@@ -12,10 +12,10 @@ public partial class AirportScene {
 		hiss.loop = true;
 		VoiceControl wndVoice = control.wndVoice = voice.AddComponent<VoiceControl>();
 		wndVoice.labelBoxes = new TextMesh[] { Make<TextMesh>("Subtitle", ScreenSpot(new Vector3(0, -2000, 0), 480, 250)) };
-		wndVoice.numberClips = new PilotVoice[] { Voice("Number", 10), Voice("Number", 10) };
-		wndVoice.radioClips = new PilotVoice[] { Voice("Radio", 16), Voice("Radio", 16) };
-		wndVoice.companyClips = new PilotVoice[] { Voice("Company", 6), Voice("Company", 6) };
-		wndVoice.radioHeavy = new AudioClip[] { new AudioClip("Heavy", 0.5f), new AudioClip("Heavy", 0.5f) };
+		wndVoice.numberClips = new PilotVoice[] { Voice("Number", 10) };
+		wndVoice.radioClips = new PilotVoice[] { Voice("Radio", 16) };
+		wndVoice.companyClips = new PilotVoice[] { Voice("Company", 6) };
+		wndVoice.radioHeavy = new AudioClip[] { new AudioClip("Heavy", 0.5f) };
 		// Engine2DList curves per cockpit position (0 cockpit, 1 cabin): volume from, to; pitch from, to.
 		control.sounds2D = Make<Sounds2D>("Sounds2D", Vector3.zero);
 		control.sounds2D.soundList = new Engine2DList[] {

@@ -32,8 +32,8 @@ public class SoundTests : GameTest {
 	[Fact]
 	public void CallsQueuedForOneFlightAreSpokenOnceWithTheNewerMessage() {
 		VoiceControl voice = StartAirport().control.wndVoice;
-		voice.playMessage(false, 1, 2, "XYZ1234", 0);
-		voice.playMessage(false, 1, 2, "XYZ1234", 3);
+		voice.playMessage(false, 0, 2, "XYZ1234", 0);
+		voice.playMessage(false, 0, 2, "XYZ1234", 3);
 		EngineHost.Frame(0.1f);
 		Assert.Equal("XYZ1234 READY FOR PUSHBACK", voice.labelBoxes[0].text);
 		Assert.True(voice.isTalking);
@@ -129,14 +129,16 @@ public class SoundTests : GameTest {
 		Tap(scene.control.windowCamera, scene.control.controlKeys[3]);
 		Tap(scene.control.windowCamera, scene.control.controlKeys[5]);
 		Engine2DList[] sounds = scene.control.sounds2D.soundList;
-		Assert.Equal(0.7f, sounds[d.EngineType].audioSource.pitch, 3);
-		Assert.Equal(0.1f, sounds[d.EngineType].audioSource.volume, 3);
+		Engine2DList engine = sounds[d.EngineType];
+		// Standing still, at a quarter of the engines' power.
+		Assert.Equal(0.7f, engine.audioSource.pitch, 3);
+		Assert.Equal(engine.soundData[0].volumeData.minValue * 0.25f, engine.audioSource.volume, 3);
 		Assert.False(sounds[1 - d.EngineType].audioSource.isPlaying);
 		Assert.Equal(0.5f, sounds[3].audioSource.volume);
 		Tap(scene.control.windowCamera, scene.control.controlKeys[5]);
-		Assert.Equal(0.15f, sounds[d.EngineType].audioSource.volume, 3);
+		Assert.Equal(engine.soundData[1].volumeData.minValue * 0.25f, engine.audioSource.volume, 3);
 		Assert.Equal(0.2f, sounds[3].audioSource.volume);
-		Assert.True(sounds[d.EngineType].audioSource.isPlaying && sounds[3].audioSource.isPlaying);
+		Assert.True(engine.audioSource.isPlaying && sounds[3].audioSource.isPlaying);
 		// The touch sound started once when the view opened.
 		Assert.True(sounds[3].audioSource.time > 0.05f);
 		Tap(scene.control.windowCamera, scene.control.controlKeys[4]);
