@@ -8,7 +8,7 @@ using UnityEngine;
 /// list row, the command and the gate, and prints each change of what the screen shows.
 /// </summary>
 public class Player {
-	public const float Step = 0.05f;
+	const float frameTime = 0.05f;
 	AirportControl control;
 	TextWriter output;
 	Dictionary<string, string> seen = new Dictionary<string, string>();
@@ -24,10 +24,10 @@ public class Player {
 	/// <summary>Plays until the game time, then leaves through the pause window (or, after a crash, the try-again window).</summary>
 	public virtual void play(float tSeconds) {
 		while(Time.timeSinceLevelLoad < tSeconds || control.gateVars.isOpened()) {
-			EngineHost.Frame(Step);
+			EngineHost.Frame(frameTime);
 			look();
 			if(Time.timeSinceLevelLoad >= nextTap) act();
-			// Once the level allows rain, the next frame's rain roll makes it rain.
+			// Once the level allows rain, the answer of the next frame's rain roll: a light rain.
 			if(!rained && MainVars.AirportData[MainVars.CurrentAirport].CurrentLevel >= 2) {
 				EngineHost.QueueRandom(2225);
 				rained = true;
@@ -39,7 +39,7 @@ public class Player {
 			tap(control.windowCamera, GameObject.Find("PauseExit"));
 		}
 		for(int n = 0; n < 200 && EngineHost.LoadedScene == null; n++) {
-			EngineHost.Frame(Step);
+			EngineHost.Frame(frameTime);
 			look();
 		}
 		print("scene", EngineHost.LoadedScene);
@@ -79,7 +79,7 @@ public class Player {
 
 	void tap(Camera tCamera, GameObject tTarget) {
 		Vector3 at = tCamera.WorldToScreenPoint(tTarget.transform.position);
-		EngineHost.Tap(at.x, at.y, Step);
+		EngineHost.Tap(at.x, at.y, frameTime);
 		look();
 	}
 

@@ -11,6 +11,7 @@ public static class Program {
 		Run(args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, "savedata"), 840, Console.Out);
 	}
 
+	/// <summary>A session of the game time given; the engine's reset seeds Random, so a run repeats.</summary>
 	public static void Run(string tDataPath, float tSeconds, TextWriter tOutput) {
 		EngineHost.Reset(tDataPath);
 		MainVars.readVars();

@@ -23,6 +23,7 @@ public class ExampleTests : GameTest {
 		foreach(string status in new[] { "CLEARED TO LAND", "TAXI GATE", "PARKED GATE" }) Assert.Contains(first, l => l.Contains("list " + arrival) && l.Contains(status));
 		Assert.Contains(first, l => l.Contains("AIRCRAFT 1/3"));
 		Assert.Contains(first, l => l.Contains("NEW LEVEL 2"));
+		Assert.Contains(first, l => l.EndsWith("tower           RAIN"));
 		Assert.EndsWith("scene           main_menu", first[first.Count - 1]);
 		string saved = Title(first.FindLast(l => l.Contains(" title ")));
 		Assert.StartsWith("LEVEL 2", saved);
