@@ -32,21 +32,12 @@ public class GateWindow : MonoBehaviour {
 	public virtual bool isOpened() { return gameObject.activeSelf; }
 
 	public virtual void Update() {
-		RaycastHit hit;
-		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
-		MenuButton button = Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform ? hit.transform.GetComponent<MenuButton>() : null;
-		if(inputData.getButtonDown() && button != null) {
-			pressed = button;
-			button.setState(1);
-		} else if(inputData.getButtonUp() && pressed != null) {
-			pressed.setState(0);
-			int gate = System.Array.IndexOf(gateButtons, button);
-			// Not a gate: the close button.
-			if(button == pressed && (gate < 0 || gateState[gate] == 3)) {
-				WindowClose();
-				if(gate >= 0) gateFunction(gate);
-			}
-			pressed = null;
+		MenuButton button = MenuButton.getTapped(windowCamera, inputData, transform, ref pressed);
+		int gate = System.Array.IndexOf(gateButtons, button);
+		// Not a gate: the close button.
+		if(button != null && (gate < 0 || gateState[gate] == 3)) {
+			WindowClose();
+			if(gate >= 0) gateFunction(gate);
 		}
 	}
 }

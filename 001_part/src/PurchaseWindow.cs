@@ -19,16 +19,7 @@ public class PurchaseWindow : MonoBehaviour {
 	}
 
 	public virtual void Update() {
-		RaycastHit hit;
-		Ray ray = windowCamera.ScreenPointToRay(inputData.getPosition());
-		MenuButton button = Physics.Raycast(ray.origin, ray.direction, out hit, 1000) && hit.transform.parent == transform ? hit.transform.GetComponent<MenuButton>() : null;
-		if(inputData.getButtonDown() && button != null) {
-			pressed = button;
-			button.setState(1);
-		} else if(inputData.getButtonUp() && pressed != null) {
-			pressed.setState(0);
-			if(button == pressed) WindowClose();
-			pressed = null;
-		}
+		MenuButton button = MenuButton.getTapped(windowCamera, inputData, transform, ref pressed);
+		if(button != null) WindowClose();
 	}
 }
