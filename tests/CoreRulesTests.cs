@@ -124,6 +124,15 @@ public class AircraftPositionTests : GameTest {
 		track.calcTrack(b, null, null);
 		Near(100, 0, 20, track.position);
 	}
+
+	[Fact]
+	public void CornerPassedInOneStepEndsPastTheWaypoint() {
+		AirportWaypoint b = Node(100, 0, 0, 10, 0, 20);
+		track.calcTrack(true, 0, Node(0, 0, 0, 10), 0, b, Node(100, 0, 100, 10));
+		Assert.False(track.advance(1, 200));
+		track.calcTrack(b, null, null);
+		Near(100, 0, 20, track.position);
+	}
 }
 
 public class CarPositionTests : GameTest {

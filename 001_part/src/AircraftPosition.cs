@@ -170,7 +170,10 @@ public class AircraftPosition
                     position = tPos;
                 }
                 else
+                {
                     retVal = false;
+                    isStep2 = haveStep2;
+                }
             }
         }
         return retVal;
@@ -189,7 +192,11 @@ public class AircraftPosition
             float calcDist = 0;
             currentDist += cSpeed * cTime;
             if (!(currentDist <= totalDist))
+            {
                 retVal = false;
+                // A step past the whole track ends it on its curve, where the next track starts.
+                isStep2 = haveStep2;
+            }
             else if (currentDist <= step1Dist || !haveStep2)
                 calcDist = currentDist;
             else

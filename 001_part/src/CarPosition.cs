@@ -165,6 +165,8 @@ public class CarPosition
             currentDist += cSpeed * cTime;
             if (currentDist > totalDist) {
                 output = false;
+                // A step past the whole track ends it on its curve, where the next track starts.
+                isStep2 = haveStep2;
             } else {
                 // Once on the arc, isStep2 stays set until the next calcTrack.
                 if (currentDist > step1Dist && haveStep2) {
