@@ -14,7 +14,7 @@ public class Player {
 	Dictionary<string, string> seen = new Dictionary<string, string>();
 	int lastRow = -1;
 	float nextTap;
-	bool rained;
+	bool rained, padShown, keysShown;
 
 	public Player(AirportScene tScene, TextWriter tOutput) {
 		control = tScene.control;
@@ -47,6 +47,8 @@ public class Player {
 
 	void act() {
 		nextTap = Time.timeSinceLevelLoad + 1;
+		if(!padShown) buyGate();
+		if(!keysShown && Time.timeSinceLevelLoad > 240 && control.controlKeysScript[3].getState() > 0) showKeys();
 		if(control.gateVars.isOpened()) {
 			MenuButton gate = Array.Find(control.gateVars.gateButtons, b => b.GetComponent<TextMesh>().text.EndsWith(MainVars.correctString("FREE", "LIVRE", "LIBRE")));
 			tap(control.windowCamera, gate != null ? gate.gameObject : GameObject.Find("GateClose"));
@@ -75,6 +77,29 @@ public class Player {
 				tap(menu.menuCamera, menu.buttons[n].gameObject);
 				break;
 			}
+	}
+
+	/// <summary>Taps the locked gate's buy pad where the camera shows it, buy, and closes the purchase window.</summary>
+	void buyGate() {
+		Vector3 at = control.mainCamera.WorldToScreenPoint(GameObject.Find("Pad2").transform.position);
+		Ray ray = control.mainCamera.ScreenPointToRay(at);
+		RaycastHit hit;
+		if(!Physics.Raycast(ray.origin, ray.direction, out hit, 1000) || hit.transform.name != "Pad2") return;
+		padShown = true;
+		tap(control.mainCamera, hit.transform.gameObject);
+		tap(control.windowCamera, GameObject.Find("GateBuyOk"));
+		if(control.wndPurchase.gameObject.activeSelf) tap(control.windowCamera, GameObject.Find("PurchaseClose"));
+	}
+
+	/// <summary>Taps each control key once on the selected aircraft: follow, cockpit, next window, reset, camera, zoom twice.</summary>
+	void showKeys() {
+		keysShown = true;
+		foreach(int key in new[] { 3, 5, 5, 4, 0, 1, 1 }) {
+			tap(control.windowCamera, control.controlKeys[key]);
+			EngineHost.Frame(frameTime);
+			string sounds = string.Join(" ", Array.ConvertAll(Array.FindAll(control.sounds2D.soundList, l => l.audioSource.isPlaying), l => l.audioSource.name));
+			print("camera", control.controlKeys[key].name + ": " + control.camLabel.textMesh.text + ", view " + control.mainCamera.fieldOfView.ToString("0") + "°" + (sounds.Length > 0 ? ", cockpit view " + control.mainCamera.GetComponent<WindowView>().wndIndex + ", sounds " + sounds : string.Empty));
+		}
 	}
 
 	void tap(Camera tCamera, GameObject tTarget) {

@@ -22,6 +22,8 @@ public class ExampleTests : GameTest {
 		string arrival = first.Find(l => l.EndsWith("APPROACH")).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[2];
 		foreach(string status in new[] { "CLEARED TO LAND", "TAXI GATE", "PARKED GATE" }) Assert.Contains(first, l => l.Contains("list " + arrival) && l.Contains(status));
 		Assert.Contains(first, l => l.Contains("AIRCRAFT 1/3"));
+		Assert.Contains(first, l => l.Contains("YOU NEED 1500 MORE COINS"));
+		Assert.Contains(first, l => l.Contains("KeyCockpit") && l.Contains("cockpit view 1, sounds"));
 		Assert.Contains(first, l => l.Contains("NEW LEVEL 2"));
 		Assert.Contains(first, l => l.EndsWith("tower           RAIN"));
 		Assert.EndsWith("scene           main_menu", first[first.Count - 1]);
