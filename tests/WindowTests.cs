@@ -40,8 +40,13 @@ public class WindowTests : GameTest {
 	}
 
 	[Fact]
-	public void BuyingALockedGateNeedsItsPriceInCoins() {
-		AirportScene scene = StartAirport();
+	public void BuyingALockedGateNeedsItsPriceInCoinsAndGivesTheLevelItsGates() {
+		// From level 4 the airport needs its three gates.
+		MainVars.readVars();
+		MainVars.AirportData[0].CurrentLevel = 4;
+		AirportScene scene = AirportScene.Build();
+		EngineHost.Frame(0.02f);
+		Assert.Equal("THIS LEVEL NEEDS 3 GATES: BUY MORE GATES", scene.control.wndNeeded.message.text);
 		GateControl gate = scene.control.gates.gateList[2];
 		MainVars.giveItem("currency_coins", 1000);
 		foreach(string missing in new[] { "500", null }) {
@@ -61,6 +66,9 @@ public class WindowTests : GameTest {
 		}
 		Assert.False(gate.gateLocked());
 		Assert.Equal(0, MainVars.getCash());
+		Assert.True(scene.control.wndNeeded.isOpened());
+		EngineHost.Frame(0.02f);
+		Assert.False(scene.control.wndNeeded.isOpened());
 	}
 
 	[Fact]

@@ -64,6 +64,7 @@ public class AircraftControl : MonoBehaviour {
 		setGate(tGate, true);
 		placeAt(gates.gateList[tGate].parkPoint);
 		transform.rotation = gates.gateList[tGate].transform.rotation;
+		heading = transform.eulerAngles.y;
 		listShow = tActive;
 		serviceTime = 0;
 		serviceMaxTime = tTime;
@@ -167,12 +168,12 @@ public class AircraftControl : MonoBehaviour {
 		float target = track.speed;
 		if((brakes && !onFlight) || isWaiting) target = 0;
 		currentSpeed = Mathf.MoveTowards(currentSpeed, target, dt * (onFlight ? 10 : 4));
-		if(aircraftStatus == 7 && pushTug != null) pushTug.wagonRefresh(dt, currentSpeed);
 		if(!track.advance(dt, currentSpeed)) reach();
 		Vector3 step = track.position - transform.position;
 		if(step.x * step.x + step.z * step.z > 0.0001f) heading = Mathf.Atan2(step.x, step.z) * Mathf.Rad2Deg + (isInverted ? 180 : 0);
 		transform.position = track.position;
 		transform.eulerAngles = new Vector3(track.pitch, heading, 0);
+		if(aircraftStatus == 7 && pushTug != null) pushTug.wagonRefresh(dt, currentSpeed);
 	}
 
 	void reach() {

@@ -53,8 +53,6 @@ namespace GooglePlayGames {
 			Show("achievements: " + string.Join(", ", list));
 		}
 
-		public void ShowLeaderboardUI() { Show("all leaderboards"); }
-
 		public void ShowLeaderboardUI(string leaderboardId) {
 			Show("leaderboard '" + leaderboardId + "' (best " + RecordsFile.Get(Scores, leaderboardId) + ")");
 		}
@@ -76,8 +74,6 @@ namespace GooglePlayGames {
 
 	internal class PlayGamesLocalUser : ILocalUser {
 		public bool authenticated { get; set; }
-		public string userName { get { return authenticated ? "Local Player" : ""; } }
-		public string id { get { return authenticated ? "local-player" : ""; } }
 		public void Authenticate(Action<bool> callback) {
 			authenticated = !PlayGamesPlatform.TestSignInFails;
 			if (callback != null) callback(authenticated);
@@ -111,7 +107,6 @@ namespace GooglePlayGames.BasicApi.SavedGame {
 	public enum ConflictResolutionStrategy { UseUnmerged }
 
 	public interface ISavedGameMetadata {
-		bool IsOpen { get; }
 		string Filename { get; }
 		string Description { get; }
 		TimeSpan TotalTimePlayed { get; }
@@ -140,7 +135,6 @@ namespace GooglePlayGames.BasicApi.SavedGame {
 	}
 
 	internal class LocalSavedGame : ISavedGameMetadata {
-		public bool IsOpen { get; set; }
 		public string Filename { get; set; }
 		public string Description { get; set; }
 		public TimeSpan TotalTimePlayed { get; set; }
@@ -165,7 +159,7 @@ namespace GooglePlayGames.BasicApi.SavedGame {
 		public void OpenWithAutomaticConflictResolution(string name, DataSource s, ConflictResolutionStrategy r, Action<SavedGameRequestStatus, ISavedGameMetadata> done) {
 			if (Refused(done)) return;
 			// a saved game not made yet has an empty description
-			LocalSavedGame game = new LocalSavedGame { IsOpen = true, Filename = name, Description = "" };
+			LocalSavedGame game = new LocalSavedGame { Filename = name, Description = "" };
 			if (File.Exists(PathOf(name, ".info"))) {
 				string[] info = File.ReadAllText(PathOf(name, ".info")).Split('\n', 2);
 				game.TotalTimePlayed = TimeSpan.FromTicks(long.Parse(info[0]));
