@@ -51,6 +51,26 @@ public partial class AirportScene {
 		control.complexityList = new SceneComplexity[] { new SceneComplexity { sceneObject = Make("Hangar", new Vector3(200, 0, 200)), sceneComplexity = 1 }, new SceneComplexity { sceneObject = Make("Trees", new Vector3(-300, 0, 250)), sceneComplexity = 2 } };
 		control.ALS0 = Make("ALS0", new Vector3(-700, 0, 0));
 		control.ALS1 = Make("ALS1", new Vector3(700, 0, 0));
+		GameObject elevator = Make("Elevator", new Vector3(130, 0, 215));
+		elevator.AddComponent<ElevatorClip>().elevatorVars = elevator.AddComponent<ElevatorVars>();
+	}
+
+	/// <summary>Plays the elevator animation's part: its clip's events in a loop, stepTime seconds apart.</summary>
+	public class ElevatorClip : MonoBehaviour {
+		public ElevatorVars elevatorVars;
+		public float stepTime = 5;
+		int step;
+		float timeLeft;
+
+		void Update() {
+			timeLeft -= Time.deltaTime;
+			if(timeLeft > 0) return;
+			timeLeft = stepTime;
+			if(step % 2 == 0) elevatorVars.setTransit();
+			else if(step == 1) elevatorVars.setUp();
+			else elevatorVars.setDown();
+			step = (step + 1) % 4;
+		}
 	}
 
 	/// <summary>
@@ -135,6 +155,8 @@ public partial class AirportScene {
 		acf.interiorView.Add(Make("Cockpit", new Vector3(0, 4, length * 0.45f), root.transform));
 		acf.interiorView.Add(Make("Cabin", new Vector3(0, 4, 0), root.transform));
 		acf.lights = new GameObject[] { Make("Lights", Vector3.zero, root.transform) };
+		(acf.tyreSmoke = Make("TyreSmoke", new Vector3(0, 0, -length * 0.1f), root.transform)).AddComponent<MeshRenderer>();
+		acf.tyreSmoke.SetActive(false);
 		GameObject crew = Make("Crew", Vector3.zero, root.transform);
 		acf.flightAttendant = crew.AddComponent<FlightAttendant>();
 		acf.flightAttendant.doorsSnd = Sound(crew, false);

@@ -4,6 +4,7 @@ public partial class AirportScene {
 	void BuildVehicles() {
 		GameObject tractor = CarTemplate("Tractor", 3, "TractorJoint1", false), wagon = CarTemplate("Wagon", 3, "TractorJoint2", true);
 		GameObject bus = CarTemplate("Bus", 10, null, false), truck = CarTemplate("Truck", 6, null, false), tug = CarTemplate("Tug", 5, null, true);
+		GameObject catering = CarTemplate("Catering", 7, null, false), director = CarTemplate("Director", 1, null, false);
 		GameObject container = Make("Container", new Vector3(0, 1.5f, 0));
 		container.SetActive(false);
 		foreach(GateControl gate in control.gates.gateList) {
@@ -16,8 +17,9 @@ public partial class AirportScene {
 			AircraftStaff cargo = Staff(gate, truck, new Vector3(10, 0, 12), true);
 			cargo.cargoControl = Make<CargoControl>("Cargo", Vector3.zero);
 			cargo.cargoControl.cargoList = new GameObject[] { container };
-			gate.gateStaff = new AircraftStaff[] { baggage, pax, cargo };
-			gate.staffDelay = new float[] { 2, 4, 6 };
+			gate.gateStaff = new AircraftStaff[] { baggage, pax, cargo, Staff(gate, catering, new Vector3(-12, 0, -10)), Staff(gate, director, new Vector3(6, 0, 34)) };
+			gate.staffDelay = new float[] { 2, 4, 6, 8, 0 };
+			gate.staffKind = new string[] { "", "", "", "catering", "director" };
 			gate.pushTug = Staff(gate, tug, new Vector3(0, 0, 40));
 		}
 		RoadControl road = control.roadControl = Make<RoadControl>("Road", Vector3.zero);

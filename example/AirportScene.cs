@@ -7,6 +7,8 @@ using UnityEngine;
 public partial class AirportScene {
 	public AirportControl control;
 	public GameObject controlObject;
+	/// <summary>The ids of the scene's AchievementData, as the game's achievements are set up on the service.</summary>
+	public static readonly string[] AchievementIds = { "ACH_TOTAL_50", "ACH_GAME_10", "ACH_LEVEL_UP" };
 
 	public static AirportScene Build() {
 		AirportScene scene = new AirportScene();
@@ -17,7 +19,7 @@ public partial class AirportScene {
 		scene.BuildSound();
 		scene.BuildAirport();
 		scene.BuildVehicles();
-		scene.control.achievementData = new AchievementData[] { Achievement(0, 50, "ACH_TOTAL_50"), Achievement(2, 10, "ACH_GAME_10"), Achievement(6, 1, "ACH_LEVEL_UP") };
+		scene.control.achievementData = new AchievementData[] { Achievement(0, 50, AchievementIds[0]), Achievement(2, 10, AchievementIds[1]), Achievement(6, 1, AchievementIds[2]) };
 		return scene;
 	}
 

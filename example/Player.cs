@@ -12,7 +12,7 @@ public class Player {
 	AirportControl control;
 	TextWriter output;
 	Dictionary<string, string> seen = new Dictionary<string, string>();
-	int lastRow = -1;
+	int lastRow = -1, frames;
 	float nextTap;
 	bool rained, padShown, keysShown;
 
@@ -25,6 +25,7 @@ public class Player {
 	public virtual void play(float tSeconds) {
 		while(Time.timeSinceLevelLoad < tSeconds || control.gateVars.isOpened()) {
 			EngineHost.Frame(frameTime);
+			frames++;
 			look();
 			if(Time.timeSinceLevelLoad >= nextTap) act();
 			// Once the level allows rain, the answer of the next frame's rain roll: a light rain.
@@ -47,7 +48,8 @@ public class Player {
 
 	void act() {
 		nextTap = Time.timeSinceLevelLoad + 1;
-		if(!padShown) buyGate();
+		// AirportControl counts the coins every 21st frame: the pad is tapped once they are counted.
+		if(!padShown && frames > 21) buyGate();
 		if(!keysShown && Time.timeSinceLevelLoad > 240 && control.controlKeysScript[3].getState() > 0) showKeys();
 		if(control.gateVars.isOpened()) {
 			MenuButton gate = Array.Find(control.gateVars.gateButtons, b => b.GetComponent<TextMesh>().text.EndsWith(MainVars.correctString("FREE", "LIVRE", "LIBRE")));
@@ -79,9 +81,20 @@ public class Player {
 			}
 	}
 
-	/// <summary>Taps the locked gate's buy pad where the camera shows it, buy, and closes the purchase window.</summary>
+	/// <summary>Taps the locked gate's buy pad where the camera shows it, first dragging the view if it is out of the taps' reach, buy, and closes the purchase window.</summary>
 	void buyGate() {
 		Vector3 at = control.mainCamera.WorldToScreenPoint(GameObject.Find("Pad2").transform.position);
+		// Taps count in the left 75% and the top 85% of the screen: a drag of the view brings the pad there.
+		if(at.x > Screen.width * 0.7f || at.y < Screen.height * 0.2f) {
+			Vector3 from = new Vector3(Screen.width * 0.35f, Screen.height * 0.6f, 0), by = new Vector3(Screen.width * 0.35f, Screen.height * 0.5f, at.z) - at;
+			EngineHost.Press(from.x, from.y);
+			EngineHost.Frame(frameTime);
+			EngineHost.Move(from.x + by.x, from.y + by.y);
+			EngineHost.Frame(frameTime);
+			EngineHost.Release(from.x + by.x, from.y + by.y);
+			EngineHost.Frame(frameTime);
+			at = control.mainCamera.WorldToScreenPoint(GameObject.Find("Pad2").transform.position);
+		}
 		Ray ray = control.mainCamera.ScreenPointToRay(at);
 		RaycastHit hit;
 		if(!Physics.Raycast(ray.origin, ray.direction, out hit, 1000) || hit.transform.name != "Pad2") return;
@@ -117,7 +130,7 @@ public class Player {
 			show(window.name, window.gameObject.activeSelf ? string.Join(" | ", Array.ConvertAll(window.GetComponentsInChildren<TextMesh>(), t => t.text)) : string.Empty);
 		for(int n = 0; GameObject.Find("Row" + n) != null; n++) {
 			Transform row = GameObject.Find("Row" + n).transform;
-			show("list " + text(row, "Name"), text(row, "Model") + " " + text(row, "Status"));
+			show("list " + text(row, "Name"), text(row, "Model") + " " + text(row, "Status") + (row.Find("Delayed").gameObject.activeSelf ? " DELAYED" : string.Empty));
 		}
 	}
 

@@ -1,10 +1,12 @@
 using System;
 using System.IO;
+using GooglePlayGames;
 using UnityEngine;
 
 /// <summary>
 /// Plays the engine's part: sets the data folder, starts the game's variables as the intro scene
-/// does, builds the airport scene and runs it frame by frame while a player plays it.
+/// does, signs in as the menu does, builds the airport scene and runs it frame by frame while a
+/// player plays it.
 /// </summary>
 public static class Program {
 	public static void Main(string[] args) {
@@ -14,7 +16,10 @@ public static class Program {
 	/// <summary>A session of the game time given; the engine's reset seeds Random, so a run repeats.</summary>
 	public static void Run(string tDataPath, float tSeconds, TextWriter tOutput) {
 		EngineHost.Reset(tDataPath);
+		PlayGamesPlatform.SetUpAchievements(AirportScene.AchievementIds);
 		MainVars.readVars();
+		// The main menu signs in before a player reaches an airport.
+		MainVars.cloudLogin();
 		new Player(AirportScene.Build(), tOutput).play(tSeconds);
 	}
 }

@@ -59,8 +59,9 @@ public class AircraftTests : GameTest {
 	}
 
 	/// <summary>Gives a departure each clearance as it waits for it, until it reaches the status.</summary>
-	bool Depart(AircraftControl d, int status, int lineUp = 5) {
+	bool Depart(AircraftControl d, int status, int lineUp = 5, Action each = null) {
 		return Until(() => {
+			if(each != null) each();
 			if(d.aircraftStatus == status) return true;
 			if(d.aircraftStatus == 6) Call(d, "menuClick", 2);
 			if(d.aircraftStatus == 8) Call(d, "menuClick", 3);
@@ -77,6 +78,12 @@ public class AircraftTests : GameTest {
 		Assert.False(a.permitNewAircraft);
 		Call(a, "menuClick", 0);
 		Call(a, "gateAssign", 0);
+		// Tyre smoke in the weather's colour from touchdown until it leaves the runway.
+		a.tyreSmoke.GetComponent<Renderer>().material.color = Color.gray;
+		Assert.True(Until(() => a.tyreSmoke.activeSelf));
+		Assert.Equal(scene.control.weather.smokeColor(), a.tyreSmoke.GetComponent<Renderer>().material.color);
+		Assert.True(Until(() => a.aircraftStatus == 2));
+		Assert.False(a.tyreSmoke.activeSelf);
 		Assert.True(Until(() => a.aircraftStatus == 5));
 		Assert.Equal(new List<int> { 0, 2, 5 }, history[a]);
 		Assert.True(a.permitNewAircraft);
@@ -113,6 +120,16 @@ public class AircraftTests : GameTest {
 		Assert.Equal(new List<int> { 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15 }, history[d]);
 		Assert.Equal(1, MainVars.AirportData[0].TotalAircrafts);
 		Assert.False(d.isDelayed);
+	}
+
+	[Fact]
+	public void DepartureAnsweredAtOnceIsNotDelayed() {
+		Start();
+		AircraftControl d = Due();
+		bool delayed = false;
+		// Pushback, taxi and line-up take longer than its allowance, but only the waits count.
+		Assert.True(Depart(d, 14, 4, () => delayed |= d.isDelayed));
+		Assert.False(delayed);
 	}
 
 	[Fact]

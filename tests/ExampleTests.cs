@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using Xunit;
 
 /// <summary>The example's session, played by its player by taps, twice on one data folder.</summary>
@@ -26,9 +27,18 @@ public class ExampleTests : GameTest {
 		Assert.Contains(first, l => l.Contains("KeyCockpit") && l.Contains("cockpit view 1, sounds"));
 		Assert.Contains(first, l => l.Contains("NEW LEVEL 2"));
 		Assert.Contains(first, l => l.EndsWith("tower           RAIN"));
+		// Answered as they wait, no departure is delayed.
+		Assert.DoesNotContain(first, l => l.EndsWith("DELAYED"));
+		// Signed in as the menu does, the level-up reached the service.
+		IAchievement[] achievements = null;
+		Social.LoadAchievements(a => achievements = a);
+		Assert.Equal(100, Array.Find(achievements, a => a.id == "ACH_LEVEL_UP").percentCompleted);
 		Assert.EndsWith("scene           main_menu", first[first.Count - 1]);
 		string saved = Title(first.FindLast(l => l.Contains(" title ")));
 		Assert.StartsWith("LEVEL 2", saved);
-		Assert.Equal(saved, Title(Session(1).Find(l => l.Contains(" title "))));
+		List<string> second = Session(10);
+		Assert.Equal(saved, Title(second.Find(l => l.Contains(" title "))));
+		// The pad is tapped once the 1000 coins are counted.
+		Assert.Contains(second, l => l.Contains("YOU NEED 500 MORE COINS"));
 	}
 }

@@ -29,6 +29,8 @@ public abstract class GameTest : IDisposable {
 		MainVars.pilotVoices = true;
 		MainVars.densityStatic = 3;
 		MainVars.densityTraffic = 3;
+		MainVars.densityPax = 1;
+		MainVars.densityCattering = MainVars.densityBaggage = MainVars.densityDirector = MainVars.densityCargo = true;
 		for(int i = 0; i < MainVars.AirportData.Length; i++) MainVars.AirportData[i] = new LevelData();
 	}
 

@@ -123,13 +123,10 @@ public class SaveTests : GameTest {
 
 	[Fact]
 	public void SignedInPlayerGetsScoresAchievementsAndFacebook() {
+		PlayGamesPlatform.SetUpAchievements("ACH_GAME_10");
 		MainVars.readVars();
 		MainVars.cloudLogin();
 		Assert.True(Social.localUser.authenticated);
-		// the service lists the game's achievements from then on
-		Social.ReportProgress("ACH_GAME_10", 0, null);
-		MainVars.AchievementList = null;
-		MainVars.cloudLogin();
 		Assert.True(MainVars.setAchievementValue("ACH_GAME_10", 40));
 		Assert.False(MainVars.unlockAchievement("ACH_NONE"));
 		MainVars.AirportData[0].TotalAircrafts = 25;
@@ -140,6 +137,8 @@ public class SaveTests : GameTest {
 		Assert.True(FB.IsInitialized);
 		MainVars.resetAllAchievements();
 		Assert.Contains("ACH_GAME_10 0%", Log(MainVars.showAchievements));
+		MainVars.cloudLogout();
+		Assert.False(Social.localUser.authenticated);
 	}
 
 	[Fact]

@@ -6,7 +6,8 @@ using Xunit;
 
 /// <summary>
 /// Gate vehicles and road traffic. At start gate 2 (index 1) holds a B747 whose service ends after
-/// 16 s; its gateStaff are 0 the baggage train, 1 the bus with passengers, 2 the cargo truck.
+/// 16 s; its gateStaff are 0 the baggage train, 1 the bus with passengers, 2 the cargo truck,
+/// 3 the catering truck, 4 the director.
 /// </summary>
 public class VehicleTests : GameTest {
 	AirportScene scene;
@@ -60,6 +61,20 @@ public class VehicleTests : GameTest {
 		Assert.False(staff.paxControl.gameObject.activeSelf);
 		Assert.True(Until(() => !staff.isAlive()));
 		Assert.False(bus);
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	public void GateServiceSettingsStartOnlyTheirStaff(int setting) {
+		foreach(string key in new[] { "densitycattering", "densitybaggage", "densitycargo", "densitydirector", "densitypax" }) PlayerPrefs.SetInt(key, setting);
+		Start();
+		Assert.All(gate.gateStaff, s => Assert.Equal(setting == 1, s.isAlive()));
+		EngineHost.Run(20, 0.1f);
+		Assert.Equal(setting == 1, gate.gateStaff[1].paxControl.gameObject.activeSelf);
+		Assert.Equal(setting == 1, Clones("Wagon").Count > 0);
+		// The pushback tug is not a setting.
+		Assert.True(Until(() => gate.pushTug.isAlive()));
 	}
 
 	[Fact]

@@ -15,7 +15,7 @@ public class AircraftControl : MonoBehaviour {
 	public float cycleValue, currentSpeed, serviceTime, serviceMaxTime, serviceTimeShow;
 	public float sensorAngle, sensorRadius;
 	public GameObject[] stopSensors, lights;
-	public GameObject mainObject, nosePivot;
+	public GameObject mainObject, nosePivot, tyreSmoke;
 	public float camDistance, camHeight;
 	public Texture lightMap, landingMap;
 	public int EngineType, PanelType, WindowType;
@@ -89,6 +89,7 @@ public class AircraftControl : MonoBehaviour {
 
 	public virtual void setEnvironment(bool tLights, int tAircraftLights, Color tSmoke) {
 		for(int i = 0; i < lights.Length; i++) lights[i].SetActive(tLights || tAircraftLights == 1);
+		tyreSmoke.GetComponent<Renderer>().material.color = tSmoke;
 	}
 
 	public virtual bool getAlert() {
@@ -104,7 +105,8 @@ public class AircraftControl : MonoBehaviour {
 	public virtual void Update() {
 		if(!listShow || aircraftStatus == 15) return;
 		float dt = Time.deltaTime;
-		if(!timeLocked && aircraftStatus >= 5 && aircraftStatus <= 12) serviceTime += dt;
+		// After the service only the waits for the player's command count towards a delay.
+		if(!timeLocked && (aircraftStatus == 5 || (aircraftStatus > 5 && getAlert()))) serviceTime += dt;
 		if(aircraftStatus == 5 && serviceTime >= serviceMaxTime) {
 			setStatus(6);
 			serviceTime = 0;
@@ -183,6 +185,7 @@ public class AircraftControl : MonoBehaviour {
 		case "land": if(!canLand || forceMissed) setStatus(1); break;
 		case "touchdown":
 			onFlight = false;
+			tyreSmoke.SetActive(true);
 			if(forceMissed) {
 				crashed = true;
 				hold(16);
@@ -220,6 +223,7 @@ public class AircraftControl : MonoBehaviour {
 		}
 		if(aircraftStatus == 0 && !onFlight && !onRunway) {
 			setStatus(2);
+			tyreSmoke.SetActive(false);
 			flightAttendant.playArrive(false);
 		}
 		if(aircraftStatus == 9 && currentPoint == holdPoint[runway]) hold(10);

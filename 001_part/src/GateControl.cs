@@ -8,6 +8,8 @@ public class GateControl : MonoBehaviour {
 	public AirportWaypoint parkPoint;
 	public AircraftStaff[] gateStaff = new AircraftStaff[0];
 	public float[] staffDelay = new float[0];
+	/// <summary>By index of gateStaff, the staff that its fields don't tell apart: "catering" or "director".</summary>
+	public string[] staffKind = new string[0];
 	public AircraftStaff pushTug;
 	/// <summary>The aircraft that holds the gate.</summary>
 	public AircraftControl aircraft;
@@ -38,13 +40,22 @@ public class GateControl : MonoBehaviour {
 		if(pushTug != null) pushTug.forceKill();
 	}
 
-	/// <summary>Sends the service vehicles to a parked aircraft for the service time left.</summary>
+	/// <summary>Sends the service vehicles that the settings switch on to a parked aircraft for the service time left.</summary>
 	public virtual void staffStart(int tRunway, float tWaitTime, string tFlightCode) {
 		for(int i = 0; i < gateStaff.Length; i++) {
+			if(!staffOn(i)) continue;
 			if(gateStaff[i].baggageObject != null) gateStaff[i].wagonStart(tRunway, 1, 4, staffDelay[i], tWaitTime);
 			else gateStaff[i].carStart(tRunway, staffDelay[i], tWaitTime, tFlightCode, tRunway);
 			gateStaff[i].setGateNeeded(true);
 		}
+	}
+
+	bool staffOn(int i) {
+		if(gateStaff[i].baggageObject != null) return MainVars.densityBaggage;
+		if(gateStaff[i].cargoControl != null) return MainVars.densityCargo;
+		if(gateStaff[i].paxControl != null) return MainVars.densityPax > 0;
+		string kind = i < staffKind.Length ? staffKind[i] : string.Empty;
+		return kind == "catering" ? MainVars.densityCattering : kind != "director" || MainVars.densityDirector;
 	}
 
 	public virtual void staffNeeded(bool tNeeded) {

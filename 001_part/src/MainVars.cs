@@ -472,6 +472,7 @@ public class MainVars : MonoBehaviour {
 
   public static void cloudLogout(){
         if (useCloud && Social.localUser.authenticated) {
+            PlayGamesPlatform.Instance.SignOut();
         }
  }
 

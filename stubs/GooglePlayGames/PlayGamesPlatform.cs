@@ -14,6 +14,8 @@ namespace GooglePlayGames {
 		public static bool TestSignInFails;
 		public static bool DebugLogEnabled { get; set; }
 		static PlayGamesClientConfiguration configuration;
+		// the achievements set up on the service for the game, as its console lists them
+		static string[] catalogue = new string[0];
 		static PlayGamesPlatform instance;
 		readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 		readonly ISavedGameClient savedGame;
@@ -22,6 +24,7 @@ namespace GooglePlayGames {
 			if (configuration != null && configuration.SavedGamesEnabled) savedGame = new LocalSavedGameClient(() => user.authenticated);
 		}
 
+		public static void SetUpAchievements(params string[] ids) { catalogue = ids; }
 		public static void InitializeInstance(PlayGamesClientConfiguration config) { if (instance == null) configuration = config; }
 		public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
 		public static PlayGamesPlatform Activate() { Social.Active = Instance; return instance; }
@@ -41,9 +44,12 @@ namespace GooglePlayGames {
 			if (callback != null) callback(user.authenticated);
 		}
 
+		// the stored ones, and each of the catalogue not reported yet at 0
 		public void LoadAchievements(Action<IAchievement[]> callback) {
 			List<IAchievement> list = new List<IAchievement>();
-			if (user.authenticated) foreach (KeyValuePair<string, double> a in RecordsFile.Read(Achievements)) list.Add(new PlayGamesAchievement { id = a.Key, percentCompleted = a.Value });
+			Dictionary<string, double> stored = RecordsFile.Read(Achievements);
+			foreach (string id in catalogue) if (!stored.ContainsKey(id)) stored.Add(id, 0);
+			if (user.authenticated) foreach (KeyValuePair<string, double> a in stored) list.Add(new PlayGamesAchievement { id = a.Key, percentCompleted = a.Value });
 			if (callback != null) callback(list.ToArray());
 		}
 
@@ -68,6 +74,7 @@ namespace GooglePlayGames {
 		internal static void ResetStandIn() {
 			instance = null;
 			configuration = null;
+			catalogue = new string[0];
 			DebugLogEnabled = TestSignInFails = false;
 		}
 	}
