@@ -154,6 +154,7 @@ public class VehicleTests : GameTest {
 		EngineHost.Run(30, 0.1f);
 		Assert.DoesNotContain(EngineHost.Objects, o => o.name.EndsWith("(Clone)") && (o.GetComponent<CarControl>() != null || o.name == "Container(Clone)"));
 		Assert.False(gate.gateStaff[1].paxControl.gameObject.activeSelf);
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]

@@ -99,6 +99,7 @@ public class AircraftControl : MonoBehaviour {
 
 	public virtual void killAll() {
 		if(currentGate >= 0) setGate(currentGate, false);
+		listShow = false;
 		Destroy(gameObject);
 	}
 
