@@ -203,6 +203,22 @@ public class SaveTests : GameTest {
 		Assert.Equal("UATC;4;", PlayerPrefs.GetString("14E7BC"));
 	}
 
+	[Fact]
+	public void GPGSMainSignsInAgainForALoadAndTellsWhenOpeningFails() {
+		GPGSMain main = new GameObject("GPGS").AddComponent<GPGSMain>();
+		PlayGamesPlatform.TestSignInFails = true;
+		EngineHost.Frame(0.1f);
+		Assert.Contains("LOGON FAIL", Log(() => EngineHost.Run(10f, 0.1f)));
+		PlayGamesPlatform.TestSignInFails = false;
+		PlayerPrefs.SetInt("GPFUNC", 3);
+		EngineHost.Run(0.6f, 0.1f);
+		Assert.Equal(2, PlayerPrefs.GetInt("DATAREAD"));
+		// signed out of the service since: the saved game does not open
+		main.LogOut();
+		Request(3);
+		Assert.Equal(99, PlayerPrefs.GetInt("DATAREAD"));
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]

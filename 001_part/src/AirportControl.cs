@@ -816,13 +816,13 @@ public class AirportControl : MonoBehaviour {
 		} else {
 			if((chkLand.Count < 2) || (chkOver.Count < 2)) if(tLand.Count > 0) for(i = 0; i < tLand.Count; i++) {
 						liveryList.Add(tmpList[tLand[i]]);
-						chkLand.Add(tLand[i] + lPos);
-						chkOver.Add(tLand[i] + lPos);
+						chkLand.Add(i + lPos);
+						if(tOver.Contains(tLand[i])) chkOver.Add(i + lPos);
 					}
 			lPos = liveryList.Count;
 			if(chkTake.Count < 2 && tTake.Count > 0) for(i = 0; i < tTake.Count; i++) {
 						liveryList.Add(tmpList[tTake[i]]);
-						chkTake.Add(tTake[i] + lPos);
+						chkTake.Add(i + lPos);
 					}
 		}
 		List<float> chkTimes = new List<float>();

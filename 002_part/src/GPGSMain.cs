@@ -44,7 +44,7 @@ public class GPGSMain : MonoBehaviour {
 
 		float deltaTime = Time.deltaTime;
 
-		// Sign-in runs once, after startLogTime (10 s) has elapsed since the first frame.
+		// The automatic sign-in runs once, after startLogTime (10 s) has elapsed since the first frame.
 		if (!startLog) {
 			startLogTime -= deltaTime;
 			if (startLogTime <= 0f) {
@@ -58,8 +58,9 @@ public class GPGSMain : MonoBehaviour {
 			}
 		}
 
-		// Requests are polled every 0.5 s, and only after sign-in has succeeded.
-		if (logged) {
+		// Requests are polled every 0.5 s once sign-in has been tried; checkFunction signs in again
+		// for a leaderboard or load request while signed out.
+		if (startLog) {
 			funcCheckTime -= deltaTime;
 			if (funcCheckTime < 0f) {
 				funcCheckTime = 0.5f;
@@ -101,7 +102,7 @@ public class GPGSMain : MonoBehaviour {
 				// "DATAREAD" tells the game how a load went: 1 pending, 2 done, 99 failed.
 				PlayerPrefs.SetInt ("DATAREAD", 1);
 				readData ();
-			} else {
+			} else if (!logging) {
 				LogIn ();
 			}
 			break;
@@ -162,6 +163,7 @@ public class GPGSMain : MonoBehaviour {
 			saved.ReadBinaryData (game, OnBinaryReaded);
 			Debug.Log ("UATC: Data Download OK");
 		} else {
+			PlayerPrefs.SetInt ("DATAREAD", 99);
 			Debug.Log ("UATC: Data Download FAIL");
 		}
 	}
@@ -216,6 +218,7 @@ public class GPGSMain : MonoBehaviour {
 					checkFunction ();
 				}
 			} else {
+				logging = false;
 				Debug.Log ("UATC: LOGON FAIL");
 			}
 		});
