@@ -267,7 +267,7 @@ public class AircraftTests : GameTest {
 		// B747, A320, E190: no livery owned, so gateFill lists the defaults in this order
 		scene.control.Liveries.aircraftData.Reverse();
 		EngineHost.Frame(0.02f);
-		// the landing types that gateAssign accepts at gate types 0, 1 and 2
+		// the landing types that the gate menu accepts at gate types 0, 1 and 2
 		int[][] accepted = { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 3 } };
 		for(int gate = 0; gate < scene.control.gates.gateList.Length; gate++) Assert.Contains(AtGate(gate).landingType, accepted[scene.control.gates.gateList[gate].gateType]);
 	}
