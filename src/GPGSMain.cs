@@ -72,8 +72,8 @@ public class GPGSMain : MonoBehaviour {
 	}
 
 	void checkFunction () {
-		int just = PlayerPrefs.GetInt ("GPFUNC");
-		switch (just) {
+		int func = PlayerPrefs.GetInt ("GPFUNC");
+		switch (func) {
 		// The leaderboard request is kept pending until sign-in succeeds; LogIn runs it from its
 		// callback.
 		case 1:
