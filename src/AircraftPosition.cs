@@ -130,7 +130,7 @@ public class AircraftPosition
                 for (float seg = 1; seg <= lineSegs; seg += 1)
                 {
                     Vector3 tPoint = getDrawPoint(point1, point2, point3, seg * tSeg);
-                    step2Dist += (float)Vector3.Distance(tPoint, oldPoint);
+                    step2Dist += Vector3.Distance(tPoint, oldPoint);
                     oldPoint = tPoint;
                 }
             }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -62,7 +61,7 @@ public class AircraftStaff : MonoBehaviour
             else
                 addObject = baggageObj[i - 1].transform.FindChild("TractorJoint2").gameObject;
             baggage[i] = (CarControl)baggageObj[i].GetComponent("CarControl");
-            baggage[i].wagonStart((double)baseAng, addObject, 0);
+            baggage[i].wagonStart(baseAng, addObject, 0);
             controlObject.wagonAdd(baggage[i]);
         }
     }
@@ -144,10 +143,10 @@ public class AircraftStaff : MonoBehaviour
     
     public virtual void baggageKill()
     {
-        if (!RuntimeServices.EqualityOperator((object)baggageObj, null))
+        if (baggageObj != null)
         {
             // Entries can already be null, so each is checked before being destroyed.
-            for (int i = 0; i < ((System.Array)baggageObj).Length; i++)
+            for (int i = 0; i < baggageObj.Length; i++)
                 if (baggageObj[i] != null)
                 {
                     UnityEngine.Object.Destroy(baggageObj[i]);

@@ -199,7 +199,7 @@ public class AirportControl : MonoBehaviour {
 						int acfIndex = getIndex(count);
 						// Redraws the list timer only when it changed by more than one second.
 						if(acfIndex >= 0 && Mathf.Abs(acfData[count].serviceTime - acfData[count].serviceTimeShow) > 1) {
-							listVars.setTimer(acfIndex, (int)acfData[count].aircraftStatus, acfData[count].serviceTime, acfData[count].serviceMaxTime);
+							listVars.setTimer(acfIndex, acfData[count].aircraftStatus, acfData[count].serviceTime, acfData[count].serviceMaxTime);
 							acfData[count].serviceTimeShow = acfData[count].serviceTime;
 						}
 						if(controlCount == 0) acfData[count].setEnvironment(weather.lightStatus(), weather.aircraftLights(), weather.smokeColor());
@@ -238,8 +238,8 @@ public class AirportControl : MonoBehaviour {
 						}
 						if(acfData[count].newStatus) {
 							acfData[count].newStatus = false;
-							if(acfIndex >= 0 && !listVars.refreshing) listVars.setFlightFlag(acfIndex, (int)acfData[count].aircraftStatus, acfData[count].canLand, acfData[count].gateName);
-							switch((int)acfData[count].aircraftStatus) {
+							if(acfIndex >= 0 && !listVars.refreshing) listVars.setFlightFlag(acfIndex, acfData[count].aircraftStatus, acfData[count].canLand, acfData[count].gateName);
+							switch(acfData[count].aircraftStatus) {
 							case 0: break;
 							case 1:
 								wndVoice.playMessage(acfData[count].landingType == 3, acfData[count].pilotVoice, acfData[count].companyCode, acfData[count].flightCode, 1);
@@ -259,7 +259,7 @@ public class AirportControl : MonoBehaviour {
 								break;
 							case 5: break;
 							case 6:
-								listVars.setTimer(acfIndex, (int)acfData[count].aircraftStatus, acfData[count].serviceTime, acfData[count].serviceMaxTime);
+								listVars.setTimer(acfIndex, acfData[count].aircraftStatus, acfData[count].serviceTime, acfData[count].serviceMaxTime);
 								wndVoice.playMessage(acfData[count].landingType == 3, acfData[count].pilotVoice, acfData[count].companyCode, acfData[count].flightCode, 3);
 								break;
 							case 7: break;
@@ -478,7 +478,7 @@ public class AirportControl : MonoBehaviour {
 			eventCheck[4] = true;
 			eventCheck[5] = true;
 			eventCheck[6] = acfData[flightIndex].isWaiting;
-			menuVars.SetMenu((int)acfData[flightIndex].aircraftStatus, statusCheck, eventCheck, rainVars.isDanger);
+			menuVars.SetMenu(acfData[flightIndex].aircraftStatus, statusCheck, eventCheck, rainVars.isDanger);
 		} else {
 			statusCheck[0] = false;
 			statusCheck[1] = false;
@@ -525,7 +525,7 @@ public class AirportControl : MonoBehaviour {
 				wndVoice.playMessage((acfData[flightIndex].landingType == 3), acfData[flightIndex].pilotVoice, acfData[flightIndex].companyCode, acfData[flightIndex].flightCode, 15);
 				acfData[flightIndex].canLand = true;
 				int listIndex = getIndex(flightIndex);
-				if(listIndex >= 0) listVars.setFlightFlag(listIndex, (int)acfData[flightIndex].aircraftStatus, acfData[flightIndex].canLand, acfData[flightIndex].gateName);
+				if(listIndex >= 0) listVars.setFlightFlag(listIndex, acfData[flightIndex].aircraftStatus, acfData[flightIndex].canLand, acfData[flightIndex].gateName);
 				break;
 			case 1: // Assign gate
 				for(int gC = 0; gC < gates.gateList.Length; gC++) {
@@ -667,12 +667,12 @@ public class AirportControl : MonoBehaviour {
 		listVars.setName(index, acfData[showList[index]].flightCode);
 		listVars.setModel(index, acfData[showList[index]].AircraftName);
 		listVars.setCompany(index, acfData[showList[index]].livery.Icon);
-		listVars.setFlightFlag(index, (int)acfData[showList[index]].aircraftStatus, acfData[showList[index]].canLand, acfData[showList[index]].gateName);
+		listVars.setFlightFlag(index, acfData[showList[index]].aircraftStatus, acfData[showList[index]].canLand, acfData[showList[index]].gateName);
 		listVars.setFlightStatus(index, acfData[showList[index]].isDelayed);
 		listVars.setAlert(index, acfData[showList[index]].getAlert());
 		listVars.setIndex(index, (flightIndex == showList[index]));
-		listVars.setTimer(index, (int)acfData[showList[index]].aircraftStatus, acfData[showList[index]].serviceTime, acfData[showList[index]].serviceMaxTime);
-		if(towerMonitor3 != null) towerMonitor3.dataAdd(acfData[showList[index]].flightCode, acfData[showList[index]].flightCode, acfData[showList[index]].livery.Icon, (int)acfData[showList[index]].aircraftStatus, acfData[showList[index]].canLand, acfData[showList[index]].gateName, acfData[showList[index]].isDelayed);
+		listVars.setTimer(index, acfData[showList[index]].aircraftStatus, acfData[showList[index]].serviceTime, acfData[showList[index]].serviceMaxTime);
+		if(towerMonitor3 != null) towerMonitor3.dataAdd(acfData[showList[index]].flightCode, acfData[showList[index]].flightCode, acfData[showList[index]].livery.Icon, acfData[showList[index]].aircraftStatus, acfData[showList[index]].canLand, acfData[showList[index]].gateName, acfData[showList[index]].isDelayed);
 	}
 	void aircraftClick(int index) {
 		// Ignores clicks after a crash or on stale rows.
@@ -988,7 +988,7 @@ public class AirportControl : MonoBehaviour {
 	/// </summary>
 	public virtual bool trafficDetection(int colIndex) {
 		bool result = false;
-		int flightStatus = (int)acfData[colIndex].aircraftStatus;
+		int flightStatus = acfData[colIndex].aircraftStatus;
 		if(flightStatus < 15 && !acfData[colIndex].isWaiting) {
 			int currGate = acfData[colIndex].currentGate;
 			bool onFlight = acfData[colIndex].onFlight;
@@ -998,7 +998,7 @@ public class AirportControl : MonoBehaviour {
 					Vector3 myPosition = acfData[colIndex].stopSensors[0].transform.position;
 					float maxAngle = acfData[colIndex].sensorAngle;
 					for(int colCount = 0; colCount < acfData.Count; colCount++) {
-						int chkStatus = (int)acfData[colCount].aircraftStatus;
+						int chkStatus = acfData[colCount].aircraftStatus;
 						if(chkStatus < 15 && colCount != colIndex && acfData[colCount].currentSpeed < 3) {
 							// The test radius is the larger of the two sensor radii, so for radii
 							// 20 and 35 an aircraft brakes within 35.

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class VoiceControl : MonoBehaviour
@@ -35,7 +33,7 @@ public class VoiceControl : MonoBehaviour
     public virtual void Start()
     {
         object[] components = gameObject.GetComponents(typeof(AudioSource));
-        for (int i = 0; i < ((Array)components).Length; i++)
+        for (int i = 0; i < components.Length; i++)
         {
             AudioSource tSound = (AudioSource)components[i];
             if (tSound.priority == 128)
@@ -43,7 +41,7 @@ public class VoiceControl : MonoBehaviour
             if (tSound.priority == 129)
                 hashChn = tSound;
         }
-        for (int i = 0; i < ((Array)labelBoxes).Length; i++)
+        for (int i = 0; i < labelBoxes.Length; i++)
             labelBoxes[i].richText = true;
         voiceBuffer.Clear();
         startMessages();
@@ -89,7 +87,7 @@ public class VoiceControl : MonoBehaviour
             if (radioMessageTime > radioMessageLife)
             {
                 radioMessage = string.Empty;
-                for (int i = 0; i < ((Array)labelBoxes).Length; i++)
+                for (int i = 0; i < labelBoxes.Length; i++)
                     labelBoxes[i].text = string.Empty;
                 isTalking = false;
             }
@@ -102,9 +100,9 @@ public class VoiceControl : MonoBehaviour
     /// </summary>
     public virtual int getVoice()
     {
-        if (RuntimeServices.EqualityOperator((object)numberClips, null) || ((Array)numberClips).Length <= 1)
+        if (numberClips == null || numberClips.Length <= 1)
             return 0;
-        return UnityEngine.Random.Range(0, ((Array)numberClips).Length);
+        return UnityEngine.Random.Range(0, numberClips.Length);
     }
     
     public virtual void playMessage(bool tHeavy, int voice, int company, string flight, int messageIndex)
@@ -124,7 +122,7 @@ public class VoiceControl : MonoBehaviour
         // A call forces fast-forward back to normal speed so the message is not missed.
         if (Time.timeScale > 1)
             Time.timeScale = 1;
-        if (((Array)radioClips).Length > 0)
+        if (radioClips.Length > 0)
         {
             audioList = new AudioClip[7];
             int digit = 0;
@@ -134,7 +132,7 @@ public class VoiceControl : MonoBehaviour
             {
                 audioList[0] = radioClips[voice].voice[messageIndex];
                 clipTime += audioList[0].length;
-                if (company < ((Array)companyClips[voice].voice).Length)
+                if (company < companyClips[voice].voice.Length)
                     audioList[1] = companyClips[voice].voice[company];
                 else
                     audioList[1] = null;
@@ -153,7 +151,7 @@ public class VoiceControl : MonoBehaviour
             }
             else
             {
-                if (company < ((Array)companyClips[voice].voice).Length)
+                if (company < companyClips[voice].voice.Length)
                     audioList[0] = companyClips[voice].voice[company];
                 else
                     audioList[0] = null;
@@ -197,14 +195,14 @@ public class VoiceControl : MonoBehaviour
         radioMessage = label;
         if (MainVars.pilotSubtitles)
         {
-            for (int i = 0; i < ((Array)labelBoxes).Length; i++)
+            for (int i = 0; i < labelBoxes.Length; i++)
                 labelBoxes[i].text = label;
         }
-        if (MainVars.pilotVoices && ((Array)radioClips).Length > 0)
+        if (MainVars.pilotVoices && radioClips.Length > 0)
         {
             isTalking = true;
             hashChn.Play();
-            for (int i = 0; i < ((Array)audioList).Length; i++)
+            for (int i = 0; i < audioList.Length; i++)
             {
                 if (audioList[i] != null)
                 {
