@@ -51,7 +51,7 @@ public class AircraftStaff : MonoBehaviour
         float baseAng = visibleObject.transform.eulerAngles.y;
         for (int i = 0; i < wagonNr; i++)
         {
-            baggageObj[i] = (GameObject)UnityEngine.Object.Instantiate(baggageObject);
+            baggageObj[i] = UnityEngine.Object.Instantiate(baggageObject);
             baggageObj[i].SetActive(true);
             addObject = null;
             // Each wagon hitches to the previous one's rear joint. The first hitches to the

@@ -733,7 +733,7 @@ public class AirportControl : MonoBehaviour {
 					if(rndIndex > tmpList.Count - 1) rndIndex = tmpList.Count - 1;
 					int selIndex = tmpList[rndIndex];
 					float landIncome = Liveries.aircraftData[liveryList[selIndex].aircraft].incomeLand * incomeFactor;
-					GameObject tmpObject = (GameObject)Instantiate(mainMeshes[Liveries.aircraftData[liveryList[selIndex].aircraft].meshIndex]);
+					GameObject tmpObject = Instantiate(mainMeshes[Liveries.aircraftData[liveryList[selIndex].aircraft].meshIndex]);
 					tmpObject.SetActive(true);
 					AircraftControl acfScript = (AircraftControl)tmpObject.GetComponent("AircraftControl");
 					acfScript.create(Liveries.aircraftData[liveryList[selIndex].aircraft].liveries[liveryList[selIndex].livery], Liveries.aircraftData[liveryList[selIndex].aircraft].landingType, landIncome, getFlight(Liveries.aircraftData[liveryList[selIndex].aircraft].liveries[liveryList[selIndex].livery]), Liveries.aircraftData[liveryList[selIndex].aircraft].camDistance, Liveries.aircraftData[liveryList[selIndex].aircraft].camHeight, Liveries.aircraftData[liveryList[selIndex].aircraft].lightMap, Liveries.aircraftData[liveryList[selIndex].aircraft].landingMap);
@@ -854,7 +854,7 @@ public class AirportControl : MonoBehaviour {
 				// Locked gates get a parked aircraft only at static density 3. Those aircraft get
 				// no departure time.
 				if(!gates.gateList[gateCounter].gateLocked() || (gates.gateList[gateCounter].gateLocked() && MainVars.densityStatic == 3)) {
-					GameObject tmpObject = (GameObject)Instantiate(mainMeshes[Liveries.aircraftData[liveryList[aircraftIndex].aircraft].meshIndex]);
+					GameObject tmpObject = Instantiate(mainMeshes[Liveries.aircraftData[liveryList[aircraftIndex].aircraft].meshIndex]);
 					tmpObject.SetActive(true);
 					AircraftControl acfScript = (AircraftControl)tmpObject.GetComponent("AircraftControl");
 					acfScript.create(Liveries.aircraftData[liveryList[aircraftIndex].aircraft].liveries[liveryList[aircraftIndex].livery], Liveries.aircraftData[liveryList[aircraftIndex].aircraft].landingType, landIncome, getFlight(Liveries.aircraftData[liveryList[aircraftIndex].aircraft].liveries[liveryList[aircraftIndex].livery]), Liveries.aircraftData[liveryList[aircraftIndex].aircraft].camDistance, Liveries.aircraftData[liveryList[aircraftIndex].aircraft].camHeight, Liveries.aircraftData[liveryList[aircraftIndex].aircraft].lightMap, Liveries.aircraftData[liveryList[aircraftIndex].aircraft].landingMap);
