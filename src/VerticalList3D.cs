@@ -39,7 +39,7 @@ public class VerticalList3D : MonoBehaviour {
 		Clear();
 		if(!tKeepPosition) top = 0;
 		for(int n = 0; n < tCount; n++) {
-			GameObject row = (GameObject)Instantiate(rowTemplate);
+			GameObject row = Instantiate(rowTemplate);
 			row.name = "Row" + n;
 			rows.Add(row);
 			item(n);
